@@ -1,0 +1,88 @@
+#nullable enable
+
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace Ixlevan.CMF.Locale.Helpers
+{
+    public static class CultureHelper
+    {
+        /// <summary>
+        /// Gets the default string comparison.
+        /// </summary>
+        /// <value>
+        /// The default comparison.
+        /// </value>
+        private static StringComparison DefaultComparison { get; } = StringComparison.OrdinalIgnoreCase;
+
+        /// <summary>
+        /// Gets the culture information.
+        /// </summary>
+        /// <param name="cultureCode">The culture code.</param>
+        /// <returns></returns>
+        public static IEnumerable<CultureInfo> GetCultureInfo(string cultureCode)
+        {
+            // This is a substring match, not an exact one. "en" matches every specific culture
+            // whose name contains "en", such as "en-GB", and also names like "sl-SI"-style codes
+            // that merely contain those letters.
+            return CultureInfo.GetCultures(CultureTypes.SpecificCultures)
+                              .Where(c => c.Name.Contains(cultureCode, DefaultComparison));
+        }
+
+        /// <summary>
+        /// Gets the culture information.
+        /// </summary>
+        /// <param name="languageName">Name of the language.</param>
+        /// <param name="localeName">Name of the locale.</param>
+        /// <returns></returns>
+        public static CultureInfo? GetCultureInfo(string languageName, string localeName)
+        {
+            var allCultures = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
+            // Only the part before the first '-' is kept, so "en-GB" becomes "en". An empty or
+            // all-dash name leaves no entries, and the [0] index then throws.
+            languageName = languageName.Split('-', StringSplitOptions.RemoveEmptyEntries)[0];
+            // Language filtering is also a substring match, so this set can hold cultures of other
+            // languages whose names contain the code.
+            var languageCultures = allCultures.Where(c => c.Name.Contains(languageName, DefaultComparison));
+
+            // Attempt to find an exact match
+            var directMatch = languageCultures.FirstOrDefault(c => c.Name.Equals(localeName, DefaultComparison));
+
+            if (directMatch != null)
+            {
+                return directMatch;
+            }
+            
+            var localeCultures = languageCultures.Where(c => c.Name.Contains(localeName, DefaultComparison));
+
+            // Only 1 match in those cultures containing the locale name
+            if (localeCultures.Count() == 1)
+            {
+                return localeCultures.First();
+            }
+            
+            // Return the first one whose language and locale parts both match
+            return localeCultures.FirstOrDefault(c => FindMatchingCulture(c, languageName, localeName));
+        }
+
+        private static bool FindMatchingCulture(CultureInfo cultureInfo, string languageName, string localeName)
+        {
+            var localName = cultureInfo.Name.Split('-', StringSplitOptions.RemoveEmptyEntries);
+
+            // Names with fewer than two dash-separated parts never match.
+            if (localName.ElementAtOrDefault(0) == null || localName.ElementAtOrDefault(1) == null)
+            {
+                return false;
+            }
+            
+            if (localName[0].Equals(languageName, DefaultComparison) && localName[1].Equals(localeName, DefaultComparison))
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ixlevan.CMF.Core
+{
+    /// <summary>
+    /// Handler type for ICultureService.CurrentCultureChanged, carrying CultureChangeEventArgs.
+    /// </summary>
+    public delegate void CultureChangedEventHandler(object sender, CultureChangeEventArgs args);
+}

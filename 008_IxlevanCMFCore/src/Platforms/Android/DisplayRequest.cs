@@ -1,0 +1,51 @@
+namespace Ixlevan.CMF.Core.Platforms.Android
+{
+    using System;
+    using global::Android.Views;
+    using Xamarin.Essentials;
+
+    public class DisplayRequest : IDisplayRequest
+    {
+        private Window displayRequest;
+
+        public void ActivateDisplay()
+        {
+            try
+            {
+                // The window is captured and flagged only on the first call. Later calls reuse
+                // that cached window.
+                if (this.displayRequest == null)
+                {
+                    this.displayRequest = Xamarin.Essentials.Platform.CurrentActivity?.Window;
+                    this.displayRequest.AddFlags(WindowManagerFlags.KeepScreenOn);
+                }
+
+                this.displayRequest.MakeActive();
+            }
+            catch (Exception ex)
+            {
+                // Failures are logged and swallowed, so callers never get an exception from this
+                // service.
+                Console.WriteLine("Failed to activate display: " + ex.Message);
+            }
+        }
+
+        public void ReleaseDisplay()
+        {
+            try
+            {
+                // If activation never captured a window, there is no flag to clear.
+                if (this.displayRequest == null)
+                {
+                    return;
+                }
+
+                this.displayRequest.ClearFlags(WindowManagerFlags.KeepScreenOn);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed to dispose display: " + ex.Message);
+            }
+        }
+    }
+}
