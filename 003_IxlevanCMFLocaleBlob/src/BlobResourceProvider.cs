@@ -43,7 +43,7 @@ namespace Ixlevan.CMF.Locale.Blob
             this.blobConfigurationService = Guard.Against.Null(blobConfigurationService, nameof(blobConfigurationService));
             this.blobResourceLocationManager = Guard.Against.Null(blobResourceLocationManager, nameof(blobResourceLocationManager));
             // Falls back to JSON when no locale service configuration or extension type is given.
-            resourceFileType = configurationService?.Configuration?.FileExtensionType ?? ResourceFileType.Json;
+            resourceFileType = configurationService?.Configuration?.FileExtensionType ?? ResourceFileType.JSON;
         }
 
 

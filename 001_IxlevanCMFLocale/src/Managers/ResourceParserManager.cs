@@ -31,7 +31,7 @@ namespace Ixlevan.CMF.Locale.Managers
 
             // Only json is accepted. Any other ResourceFileType throws NotSupportedException
             // instead of returning empty translations.
-            if (resourceFileType != ResourceFileType.json)
+            if (resourceFileType != ResourceFileType.JSON)
             {
                 throw new NotSupportedException($"File type is not currently supported: {resourceFileType}");
             }

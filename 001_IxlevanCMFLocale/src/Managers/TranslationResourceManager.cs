@@ -135,7 +135,7 @@ namespace Ixlevan.CMF.Locale.Managers
                 }
                 
                 //Cached translations are valid
-                return (cacheUpdateManager.CanUpdateCache() ? TranslationSource.CacheOutOfDate : TranslationSource.Cache, cachedTranslations);
+                return (cacheUpdateManager.CanUpdateCache() ? TranslationSource.ColdCache : TranslationSource.HotCache, cachedTranslations);
             }
 
             //Fallback storage translations were used

@@ -8,7 +8,7 @@ namespace Ixlevan.CMF.Locale.Markup
     {
         public string Parameters { get; set; }
 
-        public MultipleParameterLocaleServiceExtension() : this(Ixlevan.CMF.Locale.Services.TranslationService.Instance)
+        public MultipleParameterLocaleServiceExtension() : this(Ixlevan.CMF.Locale.TranslationService.Instance)
         {
         }
 

@@ -75,7 +75,7 @@ namespace Ixlevan.CMF.Locale.Services
 			}
 
 			// Only Json is accepted, so any other configured type stops embedded loading here.
-			if (configuration.FileExtensionType != ResourceFileType.Json)
+			if (configuration.FileExtensionType != ResourceFileType.JSON)
 			{
 				localeLogger.WriteWarning($"The configured file extension is not supported: {configuration.FileExtensionType}");
 

@@ -91,7 +91,7 @@ namespace Ixlevan.CMF.Locale.Services
 
             // Local sources may be out of date, so a background refresh follows. Its exceptions
             // are not seen by the caller.
-            if (translationsSource == TranslationSource.Embedded || translationsSource == TranslationSource.Fallback)
+            if (translationsSource == TranslationSource.ColdCache || translationsSource == TranslationSource.Fallback)
             {
 	            localeLogger.WriteInformation("Loading translations from preferred provider (fire & forget)");
 	            System.Threading.Tasks.Task.Run(() => LoadPreferredTranslations(currentLocale)).Forget();

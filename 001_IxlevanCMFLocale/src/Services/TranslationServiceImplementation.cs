@@ -111,7 +111,7 @@ namespace Ixlevan.CMF.Locale.Services
                 case TranslationSource.Fallback:
                     localeLogger.WriteWarning($"Key not found for fallback provider, please add key: {key}");
                     break;
-                case TranslationSource.Selected:
+                case TranslationSource.Preferred:
                     localeLogger.WriteWarning($"Key not found for preffered provider, looking for fallback value: {key}");
                     break;
             }
@@ -135,7 +135,7 @@ namespace Ixlevan.CMF.Locale.Services
                 return translation;
             }
 
-            LogMissingKey(key, TranslationSource.Selected);
+            LogMissingKey(key, TranslationSource.Preferred);
             if (FallbackLocaleContainsKey(key, out var fallback))
             {
                 return fallback;
@@ -152,7 +152,7 @@ namespace Ixlevan.CMF.Locale.Services
                 return FormatTranslatedString(translation, args);
             }
 
-            LogMissingKey(key, TranslationSource.Selected);
+            LogMissingKey(key, TranslationSource.Preferred);
             if (FallbackLocaleContainsKey(key, out var fallback))
             {
                 return FormatTranslatedString(fallback, args);

@@ -1,0 +1,20 @@
+// Stand-in for Prism's PrismApplicationBase: a Xamarin.Forms Application that holds the container
+// and hands it to the app's RegisterTypes when it starts.
+using Prism.Ioc;
+using Xamarin.Forms;
+
+namespace Prism
+{
+    public abstract class PrismApplicationBase : Application
+    {
+        protected PrismApplicationBase()
+        {
+            this.Container = new ContainerExtension();
+            this.RegisterTypes(this.Container);
+        }
+
+        public IContainerExtension Container { get; }
+
+        protected abstract void RegisterTypes(IContainerRegistry containerRegistry);
+    }
+}
