@@ -24,11 +24,10 @@ namespace Ixlevan.CMF.Locale.Helpers
         /// <returns></returns>
         public static IEnumerable<CultureInfo> GetCultureInfo(string cultureCode)
         {
-            // This is a substring match, not an exact one. "en" matches every specific culture
-            // whose name contains "en", such as "en-GB", and also names like "sl-SI"-style codes
-            // that merely contain those letters.
+            // Matches on the language part, so "en" gives every specific culture of that language,
+            // such as "en-GB", and not "ben-IN" or "br-FR", whose names merely contain the letters.
             return CultureInfo.GetCultures(CultureTypes.SpecificCultures)
-                              .Where(c => c.Name.Contains(cultureCode, DefaultComparison));
+                              .Where(c => c.TwoLetterISOLanguageName.Equals(cultureCode, DefaultComparison));
         }
 
         /// <summary>
