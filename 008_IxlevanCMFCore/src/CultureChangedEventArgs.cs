@@ -4,4 +4,12 @@ namespace Ixlevan.CMF.Core
     /// Handler type for ICultureService.CurrentCultureChanged, carrying CultureChangeEventArgs.
     /// </summary>
     public delegate void CultureChangedEventHandler(object sender, CultureChangeEventArgs args);
+
+    /// <summary>
+    /// Arguments of ICultureService.CurrentCultureChanged; the new culture is the service's
+    /// CurrentCulture.
+    /// </summary>
+    public class CultureChangeEventArgs : System.EventArgs
+    {
+    }
 }

@@ -8,6 +8,8 @@ using Ixlevan.CMF.Core.Licensing;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Ixlevan.CMF.Core.CircleImage), typeof(Ixlevan.CMF.Core.ImageCircleRenderer))]
+
 namespace Ixlevan.CMF.Core
 {
     /// <summary>

@@ -9,6 +9,9 @@ using Xamarin.Forms.Platform.Android;
 
 using AView = Android.Views.View;
 
+[assembly: ResolutionGroupName("Ixlevan.CMF.Core")]
+[assembly: ExportEffect(typeof(Ixlevan.CMF.Core.LongPressEffect), nameof(Ixlevan.CMF.Core.LongPressEffect))]
+
 namespace Ixlevan.CMF.Core
 {
     /// <summary>

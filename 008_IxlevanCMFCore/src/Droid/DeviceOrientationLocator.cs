@@ -8,7 +8,7 @@ namespace Ixlevan.CMF.Core.Droid
         /// Stores the activity on the shared DeviceOrientation instance; the Service property
         /// always returns that same instance.
         /// </summary>
-        internal static void Init(Activity activity) => DeviceOrientation.Instance.Activity = activity;
+        public static void Init(Activity activity) => DeviceOrientation.Instance.Activity = activity;
 
         public static void NotifyOrientationChanged() => DeviceOrientation.Instance.ProcessOrientationChange();
 
