@@ -42,14 +42,14 @@ namespace Ixlevan.CMF.Core
 
         public AndroidNotificationManager(int smallIcon, int notificationsDefault, int largeIcon = 0, Type notificationPendingIntentActionType = null)
         {
-            // Runs before the icon and defaults fields are set, so on the first instance the
-            // channel is created with NotificationDefault still 0 and never gets vibration.
-            Initialize();
-
             NotificationSmallIconResource = smallIcon;
             NotificationLargeIconResource = largeIcon;
             NotificationDefault = notificationsDefault;
             NotificationPendingIntentActionType = notificationPendingIntentActionType;
+
+            // Runs after the icon and defaults fields are set, so the channel follows
+            // NotificationDefault.
+            Initialize();
         }
 
         public static NotificationEventArgs GetNotificationEventArgs(Intent intent)
@@ -205,9 +205,7 @@ namespace Ixlevan.CMF.Core
                 intent.PutExtra(NotificationTitle, title);
                 intent.PutExtra(NotificationMessage, message);
 
-                // The post-increment changes id only after it is passed here, so the buttons and
-                // Notify below use id + 1.
-                var pendingIntent = PendingIntent.GetActivity(Application.Context, id++, intent, PendingIntentFlags.UpdateCurrent);
+                var pendingIntent = PendingIntent.GetActivity(Application.Context, id, intent, PendingIntentFlags.UpdateCurrent);
 
                 var builder = new NotificationCompat.Builder(Application.Context, channelId)
                   .SetContentIntent(pendingIntent)

@@ -39,7 +39,7 @@ namespace Ixlevan.CMF.Core
             /// Walks a fixed nesting of LinearLayouts, and any view with a different shape is
             /// returned unchanged.
             /// </summary>
-            public virtual Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent)
+            public override Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent)
             {
                 // Get the view the list would have shown before
                 Android.Views.View view = base.GetView(position, convertView, parent);
