@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Prism.Ioc
 {
-    public interface IContainerRegistry
+    public partial interface IContainerRegistry
     {
         IContainerRegistry Register<T>(Func<T> factory);
 
@@ -14,7 +14,7 @@ namespace Prism.Ioc
         bool IsRegistered<T>();
     }
 
-    public interface IContainerProvider
+    public partial interface IContainerProvider
     {
         T Resolve<T>();
     }
@@ -23,7 +23,7 @@ namespace Prism.Ioc
     {
     }
 
-    public class ContainerExtension : IContainerExtension
+    public partial class ContainerExtension : IContainerExtension
     {
         private readonly Dictionary<Type, Func<object>> factories = new Dictionary<Type, Func<object>>();
 
