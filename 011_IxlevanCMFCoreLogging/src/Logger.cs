@@ -199,9 +199,9 @@ namespace Ixlevan.CMF.Core.Logging {
         /// <param name="instrumentKey"></param>
         /// <returns></returns>
         public static LoggerConfiguration WriteToApplicationInsights( this LoggerConfiguration configuration, string instrumentKey = null ) {
-            // A null key is passed straight through, so telemetry is sent only when a key is also
+            // A null key leaves the client's key empty, so telemetry is sent only when a key is
             // supplied by the default configuration.
-            var telemetryClient = new TelemetryClient( TelemetryConfiguration.CreateDefault() ) { InstrumentationKey = instrumentKey };
+            var telemetryClient = new TelemetryClient( TelemetryConfiguration.CreateDefault() ) { InstrumentationKey = instrumentKey ?? string.Empty };
 #pragma warning disable CS0618 // Type or member is obsolete
             return configuration.WriteTo.ApplicationInsights( telemetryClient, Serilog.TelemetryConverter.Events );
 #pragma warning restore CS0618 // Type or member is obsolete
