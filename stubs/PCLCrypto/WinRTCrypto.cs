@@ -1,6 +1,5 @@
 // Stand-in for PCLCrypto: the MAC calls the project makes (WinRTCrypto.MacAlgorithmProvider,
 // OpenAlgorithm, CreateHash, Append, GetValueAndReset), handing on to System.Security.Cryptography.
-using System;
 using System.Security.Cryptography;
 
 namespace PCLCrypto
@@ -19,19 +18,12 @@ namespace PCLCrypto
     {
         public MacAlgorithmProvider OpenAlgorithm(MacAlgorithm algorithm)
         {
-            return new MacAlgorithmProvider(algorithm);
+            return new MacAlgorithmProvider();
         }
     }
 
     public class MacAlgorithmProvider
     {
-        public MacAlgorithmProvider(MacAlgorithm algorithm)
-        {
-            this.Algorithm = algorithm;
-        }
-
-        public MacAlgorithm Algorithm { get; }
-
         public CryptographicHash CreateHash(byte[] keyMaterial)
         {
             return new CryptographicHash(IncrementalHash.CreateHMAC(HashAlgorithmName.SHA256, keyMaterial));

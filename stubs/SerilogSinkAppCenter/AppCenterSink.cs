@@ -19,7 +19,6 @@ namespace Serilog.Sink.AppCenter
 
         public AppCenterSink(string appCenterSecret, AppCenterTarget target)
         {
-            this.AppCenterSecret = appCenterSecret;
             this.target = target;
         }
 
@@ -27,8 +26,6 @@ namespace Serilog.Sink.AppCenter
         /// Events taken by every App Center sink of the process, in the order they came.
         /// </summary>
         public static ConcurrentQueue<LogEvent> Sent { get; } = new ConcurrentQueue<LogEvent>();
-
-        public string AppCenterSecret { get; }
 
         public void Emit(LogEvent logEvent)
         {
