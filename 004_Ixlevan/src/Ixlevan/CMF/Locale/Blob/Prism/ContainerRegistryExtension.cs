@@ -63,11 +63,11 @@ namespace Ixlevan.CMF.Locale.Blob.Prism
             // with no fallback.
             if (fallbackProvider == null)
             {
-                _ = LocaleService.RegisterLocaleService(preferredProvider);
+                IoC.LocaleService.RegisterLocaleService(preferredProvider);
             }
             else
             {
-                _ = LocaleService.RegisterLocaleService(preferredProvider, fallbackProvider);
+                IoC.LocaleService.RegisterLocaleService(preferredProvider, fallbackProvider);
             }
 
             // Read once here so the singleton factory hands out this captured instance.
