@@ -1,6 +1,7 @@
 // Stand-in for the Xamarin.Forms Android platform: Forms.Init, as an app calls it at its start,
 // sets Device.PlatformServices (RuntimePlatform "Android", one main thread that runs what is
-// begun on it in order) and the system resources that an Application needs.
+// begun on it in order) and the system resources that an Application needs, and registers the
+// ExportRenderer and ExportEffect handlers of the assemblies loaded by then.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -36,6 +37,7 @@ namespace Xamarin.Forms
 
                 Device.PlatformServices = new AndroidPlatformServices();
                 DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
+                Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
                 IsInitialized = true;
             }
         }

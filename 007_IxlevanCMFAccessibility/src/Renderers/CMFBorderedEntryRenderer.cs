@@ -1,12 +1,10 @@
 using System;
 using Android.Content;
-using Android.Text;
 using Android.Util;
 using Ixlevan.CMF.Accessibility.Controls;
 using Ixlevan.CMF.Accessibility.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using ActionBar = Android.App.ActionBar;
 using Color = Xamarin.Forms.Color;
 using GradientDrawable = Android.Graphics.Drawables.GradientDrawable;
 

@@ -6,6 +6,8 @@ using Ixlevan.CMF.Accessibility.Effects;
 using Ixlevan.CMF.Accessibility.Enums;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("Ixlevan.CMF")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(Ixlevan.CMF.Accessibility.Platforms.Droid.Effects.AccessibilityEffect), "AccessibilityEffect")]
 namespace Ixlevan.CMF.Accessibility.Platforms.Droid.Effects
 {
     /// <summary>
