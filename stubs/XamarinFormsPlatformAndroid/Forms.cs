@@ -1,6 +1,7 @@
 // Stand-in for the Xamarin.Forms Android platform: Forms.Init, as an app calls it at its start,
 // sets Device.PlatformServices (RuntimePlatform "Android", one main thread that runs what is
-// begun on it in order) and the system resources that an Application needs, and registers the
+// begun on it in order), the device (a phone) and its screen, the system resources that an
+// Application needs, and registers the
 // ExportRenderer and ExportEffect handlers of the assemblies loaded by then.
 using System;
 using System.Collections.Concurrent;
@@ -13,6 +14,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Content;
+using Android.Util;
 using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms
@@ -36,10 +38,28 @@ namespace Xamarin.Forms
                 }
 
                 Device.PlatformServices = new AndroidPlatformServices();
+                Device.SetIdiom(TargetIdiom.Phone);
+                Device.Info = new AndroidDeviceInfo(activity.Resources.DisplayMetrics);
                 DependencyService.Register<ISystemResourcesProvider, AndroidSystemResourcesProvider>();
                 Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
                 IsInitialized = true;
             }
+        }
+
+        private sealed class AndroidDeviceInfo : DeviceInfo
+        {
+            private readonly DisplayMetrics metrics;
+
+            public AndroidDeviceInfo(DisplayMetrics metrics)
+            {
+                this.metrics = metrics;
+            }
+
+            public override Size PixelScreenSize => new Size(this.metrics.WidthPixels, this.metrics.HeightPixels);
+
+            public override Size ScaledScreenSize => new Size(this.metrics.WidthPixels / this.metrics.Density, this.metrics.HeightPixels / this.metrics.Density);
+
+            public override double ScalingFactor => this.metrics.Density;
         }
 
         private sealed class AndroidSystemResourcesProvider : ISystemResourcesProvider
