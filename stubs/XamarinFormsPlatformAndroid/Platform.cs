@@ -12,7 +12,14 @@ namespace Xamarin.Forms.Platform.Android
 
         public static IVisualElementRenderer GetRenderer(VisualElement bindable) => (IVisualElementRenderer)bindable.GetValue(RendererProperty);
 
-        public static void SetRenderer(VisualElement bindable, IVisualElementRenderer value) => bindable.SetValue(RendererProperty, value);
+        /// <summary>
+        /// Keeps the element's renderer; an element with a renderer is laid out by Forms.
+        /// </summary>
+        public static void SetRenderer(VisualElement bindable, IVisualElementRenderer value)
+        {
+            bindable.SetValue(RendererProperty, value);
+            bindable.IsPlatformEnabled = value != null;
+        }
 
         /// <summary>
         /// Creates the renderer registered for the element's type (the nearest registered base
