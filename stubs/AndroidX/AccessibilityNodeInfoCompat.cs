@@ -21,12 +21,9 @@ namespace AndroidX.Core.View.Accessibility
             public AccessibilityActionCompat(int actionId, string label)
             {
                 this.Id = actionId;
-                this.Label = label;
             }
 
             public int Id { get; }
-
-            public string Label { get; }
         }
     }
 

@@ -18,16 +18,6 @@ namespace Android.Graphics
         {
         }
 
-        public byte A => (byte)(this.argb >> 24);
-
-        public byte R => (byte)(this.argb >> 16);
-
-        public byte G => (byte)(this.argb >> 8);
-
-        public byte B => (byte)this.argb;
-
-        public int ToArgb() => this.argb;
-
         /// <summary>
         /// Parses "#RRGGBB" (opaque) or "#AARRGGBB".
         /// </summary>

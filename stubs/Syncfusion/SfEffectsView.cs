@@ -8,8 +8,8 @@ namespace Syncfusion.XForms.EffectsView
 {
     public partial class SfEffectsView : ContentView
     {
+#pragma warning disable CS0067 // raised when an animation ends; none runs on the device stand-in
         public event EventHandler AnimationCompleted;
-
-        protected virtual void OnAnimationCompleted() => this.AnimationCompleted?.Invoke(this, EventArgs.Empty);
+#pragma warning restore CS0067
     }
 }

@@ -7,8 +7,8 @@ using Android.Views.Accessibility;
 using AndroidX.Core.View;
 using AndroidX.Core.View.Accessibility;
 using Ixlevan.CMF.Accessibility.Controls;
-using Ixlevan.CMF.Accessibility.Droid.Dependency;
 using Ixlevan.CMF.Accessibility.Enums;
+using Ixlevan.CMF.Accessibility.Interfaces;
 using Prism.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -61,7 +61,7 @@ namespace Ixlevan.CMF.Accessibility.Tests
             manager.EventSent += received;
             try
             {
-                new AccessibilityService().AnnounceAccessibilityMessage("Saved");
+                DependencyService.Get<IAccessibilityService>().AnnounceAccessibilityMessage("Saved");
             }
             finally
             {

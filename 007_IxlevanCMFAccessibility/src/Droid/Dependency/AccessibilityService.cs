@@ -3,6 +3,7 @@ using Android.App;
 using Android.Views.Accessibility;
 using Ixlevan.CMF.Accessibility.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Ixlevan.CMF.Accessibility.Droid.Dependency.AccessibilityService))]
 namespace Ixlevan.CMF.Accessibility.Droid.Dependency
 {
     public class AccessibilityService : IAccessibilityService
