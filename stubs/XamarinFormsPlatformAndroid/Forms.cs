@@ -1,8 +1,8 @@
 // Stand-in for the Xamarin.Forms Android platform: Forms.Init, as an app calls it at its start,
 // sets Device.PlatformServices (RuntimePlatform "Android", one main thread that runs what is
 // begun on it in order), the device (a phone) and its screen, the system resources that an
-// Application needs, and registers the
-// ExportRenderer and ExportEffect handlers of the assemblies loaded by then.
+// Application needs, and registers the ExportRenderer and ExportEffect handlers (and Dependency
+// services) of the assemblies loaded by then.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
