@@ -1,9 +1,13 @@
-// Stand-in for Mono.Android: Android.OS.Build (the device runs Android 11, API 30) and
-// Android.OS.Bundle.
+// Stand-in for Mono.Android: Android.OS.Build (the device runs Android 11, API 30; SdkInt can be
+// set to run as a device of another API level) and Android.OS.Bundle.
 namespace Android.OS
 {
     public enum BuildVersionCodes
     {
+        Kitkat = 19,
+        Lollipop = 21,
+        M = 23,
+        O = 26,
         R = 30,
     }
 
@@ -11,7 +15,7 @@ namespace Android.OS
     {
         public static partial class VERSION
         {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.R;
+            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.R;
         }
     }
 

@@ -98,15 +98,22 @@ namespace Android.Views
         }
 
         /// <summary>
-        /// Places the view; OnLayout is told whether its bounds changed.
+        /// Places the view; OnSizeChanged is called when its size changed, then OnLayout is told
+        /// whether its bounds changed.
         /// </summary>
         public void Layout(int left, int top, int right, int bottom)
         {
             bool changed = left != this.Left || top != this.Top || right != this.Right || bottom != this.Bottom;
+            int oldWidth = this.Right - this.Left, oldHeight = this.Bottom - this.Top;
             this.Left = left;
             this.Top = top;
             this.Right = right;
             this.Bottom = bottom;
+            if (right - left != oldWidth || bottom - top != oldHeight)
+            {
+                this.OnSizeChanged(right - left, bottom - top, oldWidth, oldHeight);
+            }
+
             this.OnLayout(changed, left, top, right, bottom);
         }
 
