@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using Ixlevan.CMF.Core.Controls;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Ixlevan.CMF.Core.Tests
+{
+    public class NullablePickerTests
+    {
+        private readonly Dialogs dialogs = new Dialogs();
+
+        [Fact]
+        public void TypedDateAndTimeSetTheValues()
+        {
+            var datePicker = new CMFNullableDatePicker(this.dialogs);
+            var timePicker = new CMFNullableTimePicker(this.dialogs);
+            var dates = new List<DateTime?>();
+            var times = new List<TimeSpan?>();
+            datePicker.DateChanged += (s, e) => dates.Add(e.NewValue);
+            timePicker.TimeChanged += (s, e) => times.Add(e.NewValue);
+
+            datePicker.MaskedInput.Value = "05/03/2024";
+            timePicker.MaskedInput.Value = "09:30";
+
+            Assert.Equal(new DateTime(2024, 3, 5), datePicker.NullableDate);
+            Assert.Equal(new TimeSpan(9, 30, 0), timePicker.NullableTime);
+            Assert.Equal(new DateTime?[] { new DateTime(2024, 3, 5) }, dates);
+            Assert.Equal(new TimeSpan?[] { new TimeSpan(9, 30, 0) }, times);
+        }
+
+        [Theory]
+        [InlineData("31/02/2024", "09:75", true)]
+        [InlineData("", "", false)]
+        public void ImpossibleOrEmptyInputClears(string date, string time, bool invalid)
+        {
+            var datePicker = new CMFNullableDatePicker(this.dialogs) { NullableDate = new DateTime(2024, 1, 1) };
+            var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = TimeSpan.FromHours(1) };
+            int invalidDates = 0, invalidTimes = 0;
+            datePicker.OnInvalidDateEntered += (s, e) => invalidDates++;
+            timePicker.OnInvalidTimeEntered += (s, e) => invalidTimes++;
+
+            datePicker.MaskedInput.Value = date;
+            timePicker.MaskedInput.Value = time;
+
+            Assert.Null(datePicker.NullableDate);
+            Assert.Null(timePicker.NullableTime);
+            Assert.Equal(invalid ? 1 : 0, invalidDates);
+            Assert.Equal(invalid ? 1 : 0, invalidTimes);
+        }
+
+        [Fact]
+        public void InputHoldingThePromptCharChangesNothing()
+        {
+            var datePicker = new CMFNullableDatePicker(this.dialogs) { NullableDate = new DateTime(2024, 1, 1) };
+            var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = TimeSpan.FromHours(1) };
+
+            datePicker.MaskedInput.Value = "05/0_/____";
+            timePicker.MaskedInput.Value = "09:3_";
+
+            Assert.Equal(new DateTime(2024, 1, 1), datePicker.NullableDate);
+            Assert.Equal(TimeSpan.FromHours(1), timePicker.NullableTime);
+        }
+
+        [Fact]
+        public void SettingTheValueWritesTheMaskTextInFormatAndCulture()
+        {
+            var datePicker = new CMFNullableDatePicker(this.dialogs) { Format = "MM-dd-yyyy", NullableDate = new DateTime(2024, 3, 5) };
+            var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = new TimeSpan(14, 7, 0) };
+
+            Assert.Equal("03-05-2024", datePicker.MaskedInput.Value);
+            Assert.Equal("14:07", timePicker.MaskedInput.Value);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ButtonsOpenThePromptAtTheValueAndAssignThePick(bool ok)
+        {
+            this.dialogs.Ok = ok;
+            var datePicker = new CMFNullableDatePicker(this.dialogs) { NullableDate = new DateTime(2024, 1, 1) };
+            var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = TimeSpan.FromHours(1) };
+
+            ((IButtonController)datePicker.ButtonCalendar).SendClicked();
+            ((IButtonController)timePicker.ButtonTimePicker).SendClicked();
+
+            Assert.Equal(new DateTime(2024, 1, 1), this.dialogs.DateConfig.SelectedDate);
+            Assert.Equal(TimeSpan.FromHours(1), this.dialogs.TimeConfig.SelectedTime);
+            Assert.Equal(ok ? new DateTime(2024, 1, 2) : new DateTime(2024, 1, 1), datePicker.NullableDate);
+            Assert.Equal(ok ? "02/01/2024" : "01/01/2024", datePicker.MaskedInput.Value);
+            Assert.Equal(TimeSpan.FromHours(ok ? 2 : 1), timePicker.NullableTime);
+        }
+
+        [Fact]
+        public void ButtonsOpenThePromptAtTodayOrNowWhenEmpty()
+        {
+            var before = DateTime.Now.TimeOfDay;
+            ((IButtonController)new CMFNullableDatePicker(this.dialogs).ButtonCalendar).SendClicked();
+            ((IButtonController)new CMFNullableTimePicker(this.dialogs).ButtonTimePicker).SendClicked();
+
+            Assert.Equal(DateTime.Today, this.dialogs.DateConfig.SelectedDate);
+            Assert.InRange(this.dialogs.TimeConfig.SelectedTime.Value, before, DateTime.Now.TimeOfDay);
+        }
+
+        /// <summary>
+        /// The app's dialogs: each prompt picks the day or the hour after the one it opens at.
+        /// </summary>
+        private sealed class Dialogs : IUserDialogs
+        {
+            public bool Ok { get; set; } = true;
+
+            public DatePromptConfig DateConfig { get; private set; }
+
+            public TimePromptConfig TimeConfig { get; private set; }
+
+            public Task<DatePromptResult> DatePromptAsync(DatePromptConfig config)
+            {
+                this.DateConfig = config;
+                return Task.FromResult(new DatePromptResult(this.Ok, config.SelectedDate.Value.AddDays(1)));
+            }
+
+            public Task<TimePromptResult> TimePromptAsync(TimePromptConfig config)
+            {
+                this.TimeConfig = config;
+                return Task.FromResult(new TimePromptResult(this.Ok, config.SelectedTime.Value.Add(TimeSpan.FromHours(1))));
+            }
+        }
+    }
+}
