@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Xunit;
+
+namespace Ixlevan.CMF.Core.Tests
+{
+    public class NotificationTests
+    {
+        private static readonly AndroidNotificationManager Manager = new AndroidNotificationManager(7, 3, 9, typeof(Activity));
+
+        private static NotificationManager Device => AndroidDevice.Service<NotificationManager>(Context.NotificationService);
+
+        private static AlarmManager Alarms => AndroidDevice.Service<AlarmManager>(Context.AlarmService);
+
+        private static Notification Posted(int id) => Device.GetActiveNotifications().FirstOrDefault(n => n.Id == id)?.Notification;
+
+        [Fact]
+        public void SendingWithoutATimePostsTheNotificationWithItsActions()
+        {
+            Manager.SendNotification(1, "Title", "Message", null, new[]
+            {
+                new NotificationButton { Label = "Yes", Data = "d1" },
+                new NotificationButton { Label = "No", Data = "d2" },
+            });
+
+            var notification = Posted(1);
+            Assert.Equal("Title", notification.Extras.GetString(Notification.ExtraTitle));
+            Assert.Equal("Message", notification.Extras.GetString(Notification.ExtraText));
+            Assert.Equal((3, 7, 9), (notification.Defaults, notification.Icon, notification.LargeIcon.ResourceId));
+            Assert.Equal(new[] { "Yes", "No" }, notification.Actions.Select(a => a.Title));
+            var tapped = AndroidNotificationManager.GetNotificationEventArgs(notification.Actions[1].ActionIntent.Intent);
+            Assert.Equal((1, "Title", "Message", "No", "d2"), (tapped.Id, tapped.Title, tapped.Message, tapped.Action, tapped.Data));
+            Assert.Null(AndroidNotificationManager.GetNotificationEventArgs(notification.ContentIntent.Intent));
+            Assert.Null(AndroidNotificationManager.GetNotificationEventArgs(null));
+        }
+
+        [Fact]
+        public void TheChannelVibratesWhenTheDefaultsSaySo()
+        {
+            var channel = Device.GetNotificationChannel("default");
+
+            Assert.Equal(NotificationImportance.Default, channel.Importance);
+            Assert.True(channel.ShouldVibrate);
+        }
+
+        [Fact]
+        public void SendingWithATimeShowsTheNotificationWhenTheAlarmIsDue()
+        {
+            Manager.SendNotification(2, "Later", "Soon", DateTime.Now.AddMilliseconds(300));
+
+            Assert.Null(Posted(2));
+            Assert.Single(Alarms.Scheduled, p => p.Intent.GetIntExtra(AndroidNotificationManager.NotificationIdentifierText, 0) == 2);
+            for (int i = 0; i < 100 && Posted(2) == null; i++)
+            {
+                Thread.Sleep(50);
+            }
+
+            Assert.Equal("Later", Posted(2).Extras.GetString(Notification.ExtraTitle));
+            Assert.Empty(Alarms.Scheduled);
+        }
+
+        [Fact]
+        public void CancellingRemovesTheAlarmAndTheNotification()
+        {
+            Manager.SendNotification(3, "Later", "Never", DateTime.Now.AddHours(1));
+            Manager.SendNotification(4, "Now", "Shown");
+
+            Manager.CancelNotification(3);
+            Manager.CancelNotification(4);
+
+            Assert.Empty(Alarms.Scheduled);
+            Assert.Null(Posted(4));
+        }
+
+        [Fact]
+        public void ReceivingRaisesNotificationReceived()
+        {
+            NotificationEventArgs received = null;
+            Manager.NotificationReceived += (s, e) => received = (NotificationEventArgs)e;
+
+            Manager.ReceiveNotification(5, "Title", "Message");
+
+            Assert.Equal((5, "Title", "Message"), (received.Id, received.Title, received.Message));
+        }
+    }
+}
