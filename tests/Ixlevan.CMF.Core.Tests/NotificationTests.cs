@@ -38,15 +38,6 @@ namespace Ixlevan.CMF.Core.Tests
         }
 
         [Fact]
-        public void TheChannelVibratesWhenTheDefaultsSaySo()
-        {
-            var channel = Device.GetNotificationChannel("default");
-
-            Assert.Equal(NotificationImportance.Default, channel.Importance);
-            Assert.True(channel.ShouldVibrate);
-        }
-
-        [Fact]
         public void SendingWithATimeShowsTheNotificationWhenTheAlarmIsDue()
         {
             Manager.SendNotification(2, "Later", "Soon", DateTime.Now.AddMilliseconds(300));

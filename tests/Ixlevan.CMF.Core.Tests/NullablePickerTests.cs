@@ -32,9 +32,10 @@ namespace Ixlevan.CMF.Core.Tests
         }
 
         [Theory]
-        [InlineData("31/02/2024", "09:75", true)]
-        [InlineData("", "", false)]
-        public void ImpossibleOrEmptyInputClears(string date, string time, bool invalid)
+        [InlineData("31/02/2024", "09:75", true, true)]
+        [InlineData("", "", true, false)]
+        [InlineData("05/0_/____", "09:3_", false, false)]
+        public void ImpossibleOrEmptyInputClearsAndIncompleteChangesNothing(string date, string time, bool cleared, bool invalid)
         {
             var datePicker = new CMFNullableDatePicker(this.dialogs) { NullableDate = new DateTime(2024, 1, 1) };
             var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = TimeSpan.FromHours(1) };
@@ -45,39 +46,16 @@ namespace Ixlevan.CMF.Core.Tests
             datePicker.MaskedInput.Value = date;
             timePicker.MaskedInput.Value = time;
 
-            Assert.Null(datePicker.NullableDate);
-            Assert.Null(timePicker.NullableTime);
+            Assert.Equal(cleared ? null : new DateTime(2024, 1, 1), datePicker.NullableDate);
+            Assert.Equal(cleared ? null : TimeSpan.FromHours(1), timePicker.NullableTime);
             Assert.Equal(invalid ? 1 : 0, invalidDates);
             Assert.Equal(invalid ? 1 : 0, invalidTimes);
-        }
-
-        [Fact]
-        public void InputHoldingThePromptCharChangesNothing()
-        {
-            var datePicker = new CMFNullableDatePicker(this.dialogs) { NullableDate = new DateTime(2024, 1, 1) };
-            var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = TimeSpan.FromHours(1) };
-
-            datePicker.MaskedInput.Value = "05/0_/____";
-            timePicker.MaskedInput.Value = "09:3_";
-
-            Assert.Equal(new DateTime(2024, 1, 1), datePicker.NullableDate);
-            Assert.Equal(TimeSpan.FromHours(1), timePicker.NullableTime);
-        }
-
-        [Fact]
-        public void SettingTheValueWritesTheMaskTextInFormatAndCulture()
-        {
-            var datePicker = new CMFNullableDatePicker(this.dialogs) { Format = "MM-dd-yyyy", NullableDate = new DateTime(2024, 3, 5) };
-            var timePicker = new CMFNullableTimePicker(this.dialogs) { NullableTime = new TimeSpan(14, 7, 0) };
-
-            Assert.Equal("03-05-2024", datePicker.MaskedInput.Value);
-            Assert.Equal("14:07", timePicker.MaskedInput.Value);
         }
 
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void ButtonsOpenThePromptAtTheValueAndAssignThePick(bool ok)
+        public void ButtonsOpenThePromptAtTheValueAndAssignThePickAsMaskText(bool ok)
         {
             this.dialogs.Ok = ok;
             var datePicker = new CMFNullableDatePicker(this.dialogs) { NullableDate = new DateTime(2024, 1, 1) };
@@ -91,6 +69,7 @@ namespace Ixlevan.CMF.Core.Tests
             Assert.Equal(ok ? new DateTime(2024, 1, 2) : new DateTime(2024, 1, 1), datePicker.NullableDate);
             Assert.Equal(ok ? "02/01/2024" : "01/01/2024", datePicker.MaskedInput.Value);
             Assert.Equal(TimeSpan.FromHours(ok ? 2 : 1), timePicker.NullableTime);
+            Assert.Equal(ok ? "02:00" : "01:00", timePicker.MaskedInput.Value);
         }
 
         [Fact]

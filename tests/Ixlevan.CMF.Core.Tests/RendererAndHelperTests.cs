@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Ixlevan.CMF.Core.Platforms.Android.Helpers;
+using Ixlevan.CMF.Core.Shared.Helpers;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using Xunit;
+using FormsListView = Xamarin.Forms.ListView;
+using FormsView = Xamarin.Forms.View;
+
+namespace Ixlevan.CMF.Core.Tests
+{
+    public class RendererAndHelperTests
+    {
+        [Fact]
+        public void TimePickerRendererAlignsItsText()
+        {
+            var view = AndroidDevice.Show(new TimePicker());
+
+            Assert.IsType<CMFTimePickerRenderer>(view);
+            Assert.Equal(GravityFlags.Start | GravityFlags.CenterVertical, ((EditText)((ViewGroup)view).GetChildAt(0)).Gravity);
+        }
+
+        [Fact]
+        public void PickerHelperFollowsTheAlignmentAndSizeUntilDisposed()
+        {
+            var picker = new Picker { HorizontalTextAlignment = TextAlignment.Center };
+            var renderer = new HelpedPickerRenderer(AndroidDevice.Activity);
+            renderer.SetElement(picker);
+            Assert.Equal(GravityFlags.CenterHorizontal | GravityFlags.CenterVertical, renderer.Control.Gravity);
+
+            picker.HorizontalTextAlignment = TextAlignment.End;
+            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, renderer.Control.Gravity);
+
+            renderer.Control.Gravity = GravityFlags.NoGravity;
+            renderer.Layout(0, 0, 100, 40);
+            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, renderer.Control.Gravity);
+
+            renderer.Dispose();
+            picker.HorizontalTextAlignment = TextAlignment.Start;
+            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, renderer.Control.Gravity);
+        }
+
+        [Theory]
+        [InlineData(BuildVersionCodes.R, 4f)]
+        [InlineData(BuildVersionCodes.Kitkat, 0f)]
+        public void ElevationIsCopiedFromApi21(BuildVersionCodes sdk, float expected)
+        {
+            // A fresh SDK check, as on a device of that API level.
+            var cache = typeof(ElevationHelper).GetField("s_isLollipopOrNewer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            cache.SetValue(null, null);
+            Build.VERSION.SdkInt = sdk;
+            try
+            {
+                var box = new BoxView();
+                box.On<Xamarin.Forms.PlatformConfiguration.Android>().SetElevation(4f);
+                var view = AndroidDevice.Show(box);
+
+                ElevationHelper.SetElevation(view, box);
+                ElevationHelper.SetElevation(view, new BoxView());
+
+                Assert.Equal(expected, view.Elevation);
+            }
+            finally
+            {
+                Build.VERSION.SdkInt = BuildVersionCodes.R;
+                cache.SetValue(null, null);
+            }
+        }
+
+        public static TheoryData<FormsView, Action<FormsView, double>> ScrollableViews => new TheoryData<FormsView, Action<FormsView, double>>
+        {
+            { new ScrollView(), (v, y) => ((ScrollView)v).SetScrolledPosition(0, y) },
+            { new FormsListView(), (v, y) => ((FormsListView)v).SendScrolled(new ScrolledEventArgs(0, y)) },
+        };
+
+        [Theory]
+        [MemberData(nameof(ScrollableViews))]
+        public void ScrollEventsAreSampled(FormsView view, Action<FormsView, double> scroll)
+        {
+            var received = new List<double>();
+            using (view.ScrollEventFromScrollableView().Subscribe(e => received.Add(e.EventArgs.ScrollY)))
+            {
+                for (int y = 1; y <= 20; y++)
+                {
+                    scroll(view, y);
+                }
+
+                Thread.Sleep(500);
+            }
+
+            Assert.InRange(received.Count, 1, 2);
+            Assert.Equal(20, received[received.Count - 1]);
+        }
+
+        [Fact]
+        public void OtherViewsGiveNoScrollEventsAndAndroidSupportsXamEffects()
+        {
+            _ = AndroidDevice.Activity;
+
+            Assert.Null(new Label().ScrollEventFromScrollableView());
+            Assert.Null(new DerivedScrollView().ScrollEventFromScrollableView());
+            Assert.True(XamEffectsHelper.PlatformSupportsXamEffects);
+        }
+
+        private sealed class DerivedScrollView : ScrollView
+        {
+        }
+
+        /// <summary>
+        /// An app's picker renderer aligning its text through the helper, as CMFPickerRenderer
+        /// does behind the licence check.
+        /// </summary>
+        private sealed class HelpedPickerRenderer : PickerRenderer
+        {
+            private readonly PickerRendererHelper<Picker, EditText> helper;
+
+            public HelpedPickerRenderer(Context context)
+                : base(context)
+            {
+                this.helper = new PickerRendererHelper<Picker, EditText>(this, g => this.Control.Gravity = g, context);
+            }
+
+            protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
+            {
+                base.OnElementChanged(e);
+                this.helper.OnElementChangedHandler(e);
+            }
+
+            protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+            {
+                base.OnElementPropertyChanged(sender, e);
+                this.helper.OnElementPropertyChangedHandler(sender, e);
+            }
+
+            protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
+            {
+                base.OnSizeChanged(w, h, oldw, oldh);
+                this.helper.OnSizeChangedHandler(w, h, oldw, oldh);
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                base.Dispose(disposing);
+                this.helper.Dispose();
+            }
+        }
+    }
+}
