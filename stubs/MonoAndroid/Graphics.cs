@@ -18,6 +18,8 @@ namespace Android.Graphics
         {
         }
 
+        public int ToArgb() => this.argb;
+
         /// <summary>
         /// Parses "#RRGGBB" (opaque) or "#AARRGGBB".
         /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using Android.Content;
+using Android.Text;
 using Android.Util;
 using Ixlevan.CMF.Accessibility.Controls;
 using Ixlevan.CMF.Accessibility.Renderers;
