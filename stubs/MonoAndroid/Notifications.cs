@@ -43,8 +43,6 @@ namespace Android.App
 
         public bool ShouldVibrate { get; private set; }
 
-        public long[] GetVibrationPattern() => this.vibrationPattern;
-
         public void SetVibrationPattern(long[] vibrationPattern) => this.vibrationPattern = vibrationPattern;
 
         public void EnableVibration(bool vibration) => this.ShouldVibrate = vibration;
@@ -120,14 +118,6 @@ namespace Android.App
                 }
 
                 this.channels[channel.Id] = channel;
-            }
-        }
-
-        public NotificationChannel GetNotificationChannel(string channelId)
-        {
-            lock (this.locker)
-            {
-                return this.channels.TryGetValue(channelId ?? string.Empty, out var channel) ? channel : null;
             }
         }
 

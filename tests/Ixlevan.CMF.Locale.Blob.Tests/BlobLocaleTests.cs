@@ -24,7 +24,7 @@ namespace Ixlevan.CMF.Locale.Blob.Tests
         public BlobLocaleTests(BlobContainer blobs) => this.blobs = blobs;
 
         [Fact]
-        public void Registration_with_a_null_argument_throws_before_registering()
+        public void RegistrationWithANullArgumentThrowsBeforeRegistering()
         {
             var container = new ContainerExtension();
             var fallback = TranslationResourceLocator.Instance.GetFallbackResourceProvider();
@@ -38,7 +38,7 @@ namespace Ixlevan.CMF.Locale.Blob.Tests
         }
 
         [Fact]
-        public async Task Provider_without_a_configuration_gives_null_and_logs()
+        public async Task ProviderWithoutAConfigurationGivesNullAndLogs()
         {
             var container = new ContainerExtension();
             container.RegisterBlobLocaleService(LocaleBlobConfiguration.Build(this.blobs.Uri, "v1"));
@@ -57,7 +57,7 @@ namespace Ixlevan.CMF.Locale.Blob.Tests
         [Theory]
         [InlineData(false, "Bienvenue (fr-FR)")]
         [InlineData(true, "Bienvenue (fr)")]
-        public async Task Provider_reads_the_locale_file_under_the_version_prefix(bool languageOnly, string expected)
+        public async Task ProviderReadsTheLocaleFileUnderTheVersionPrefix(bool languageOnly, string expected)
         {
             var container = this.Register(LocaleBlobConfiguration.Build(this.blobs.Uri, "v1"), languageOnly);
 
@@ -67,7 +67,7 @@ namespace Ixlevan.CMF.Locale.Blob.Tests
         }
 
         [Fact]
-        public async Task Listing_reads_a_blob_matched_in_any_case_and_skips_a_missing_one()
+        public async Task ListingReadsABlobMatchedInAnyCaseAndSkipsAMissingOne()
         {
             var container = this.Register(LocaleBlobConfiguration.Build(this.blobs.Uri, "v1", queryFileExistance: true), false);
             var provider = container.Resolve<ITranslationResourceProvider>();
@@ -84,7 +84,7 @@ namespace Ixlevan.CMF.Locale.Blob.Tests
         }
 
         [Fact]
-        public async Task Registered_service_starts_from_embedded_texts_then_loads_and_caches_a_locale_from_blobs()
+        public async Task RegisteredServiceStartsFromEmbeddedTextsThenLoadsAndCachesALocaleFromBlobs()
         {
             var container = new ContainerExtension();
             container.RegisterBlobLocaleService(LocaleBlobConfiguration.Build(this.blobs.Uri, "v1"));
@@ -102,7 +102,7 @@ namespace Ixlevan.CMF.Locale.Blob.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void Registration_registers_every_locale_service(bool withFallback)
+        public void RegistrationRegistersEveryLocaleService(bool withFallback)
         {
             var container = new ContainerExtension();
             var configuration = LocaleBlobConfiguration.Build(this.blobs.Uri, "v1");

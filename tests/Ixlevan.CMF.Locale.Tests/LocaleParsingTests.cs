@@ -10,7 +10,7 @@ namespace Ixlevan.CMF.Locale.Tests
     public class LocaleParsingTests
     {
         [Fact]
-        public void Locales_parse_from_codes_and_cultures()
+        public void LocalesParseFromCodesAndCultures()
         {
             Assert.True(AppLocale.TryParseLocale("fr", out var french));
             Assert.Equal("fr", french.LanguageName);
@@ -29,7 +29,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public void Locale_names_and_resource_names()
+        public void LocaleNamesAndResourceNames()
         {
             Assert.Equal("null", ((ILocale)null).PreferredName());
             Assert.Equal("en-GB", AppLocale.enGB.PreferredName());
@@ -40,7 +40,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public void The_default_locale_is_the_UI_culture_then_the_preferred_then_the_first()
+        public void TheDefaultLocaleIsTheUICultureThenThePreferredThenTheFirst()
         {
             var locales = new[] { AppLocale.esES, AppLocale.frFR, AppLocale.enGB };
             var culture = CultureInfo.CurrentUICulture;

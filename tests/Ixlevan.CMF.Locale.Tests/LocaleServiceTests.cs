@@ -14,7 +14,7 @@ namespace Ixlevan.CMF.Locale.Tests
         private static readonly Dictionary<string, string> PreferredTable = new Dictionary<string, string> { ["Welcome"] = "Welcome from the provider" };
 
         [Fact]
-        public async Task Start_loads_the_embedded_texts_and_translates()
+        public async Task StartLoadsTheEmbeddedTextsAndTranslates()
         {
             var start = new AppStart(AppStart.NewAppData());
             await start.LocaleService.InitializeAsync(AppStart.Configuration());
@@ -30,7 +30,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public async Task Start_without_the_resource_throws()
+        public async Task StartWithoutTheResourceThrows()
         {
             var start = new AppStart(AppStart.NewAppData());
 
@@ -40,7 +40,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public async Task Switching_locale_raises_LocaleChanged_and_an_unknown_one_keeps_the_texts()
+        public async Task SwitchingLocaleRaisesLocaleChangedAndAnUnknownOneKeepsTheTexts()
         {
             var start = new AppStart(AppStart.NewAppData());
             var translation = start.TranslationService;
@@ -60,7 +60,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public async Task Preferred_provider_texts_follow_the_embedded_ones_and_are_cached_for_the_next_start()
+        public async Task PreferredProviderTextsFollowTheEmbeddedOnesAndAreCachedForTheNextStart()
         {
             var appData = AppStart.NewAppData();
             var start = new AppStart(appData);
@@ -93,7 +93,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public async Task Without_PersistData_nothing_is_cached()
+        public async Task WithoutPersistDataNothingIsCached()
         {
             var appData = AppStart.NewAppData();
             var start = new AppStart(appData);
@@ -107,7 +107,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public async Task A_failing_preferred_provider_falls_back_to_the_embedded_texts()
+        public async Task AFailingPreferredProviderFallsBackToTheEmbeddedTexts()
         {
             var start = new AppStart(AppStart.NewAppData());
             var provider = new TableProvider(null);
@@ -122,7 +122,7 @@ namespace Ixlevan.CMF.Locale.Tests
         }
 
         [Fact]
-        public async Task The_two_provider_registration_sets_the_fallback()
+        public async Task TheTwoProviderRegistrationSetsTheFallback()
         {
             var start = new AppStart(AppStart.NewAppData());
             start.RegisterLocaleService(new TableProvider(PreferredTable), new TableProvider(new Dictionary<string, string> { ["Welcome"] = "Custom welcome" }));

@@ -11,7 +11,7 @@ namespace Ixlevan.CMF.Locale.Tests
     public class MarkupTests
     {
         [Fact]
-        public async Task Markup_bindings_follow_the_locale()
+        public async Task MarkupBindingsFollowTheLocale()
         {
             Environment.SetEnvironmentVariable("ESSENTIALS_APP_DATA_DIRECTORY", AppStart.NewAppData());
             var refreshed = AppStart.NextLocaleChange(TranslationService.Instance);
