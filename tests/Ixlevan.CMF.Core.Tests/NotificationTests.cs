@@ -40,7 +40,7 @@ namespace Ixlevan.CMF.Core.Tests
         [Fact]
         public void SendingWithATimeShowsTheNotificationWhenTheAlarmIsDue()
         {
-            Manager.SendNotification(2, "Later", "Soon", DateTime.Now.AddMilliseconds(300));
+            Manager.SendNotification(2, "Later", "Soon", DateTime.Now.AddSeconds(1));
 
             Assert.Null(Posted(2));
             Assert.Single(Alarms.Scheduled, p => p.Intent.GetIntExtra(AndroidNotificationManager.NotificationIdentifierText, 0) == 2);

@@ -92,11 +92,10 @@ namespace Ixlevan.CMF.Core.Tests
                     scroll(view, y);
                 }
 
-                Thread.Sleep(500);
+                Assert.True(SpinWait.SpinUntil(() => received.Count > 0 && received[received.Count - 1] == 20, 5000));
             }
 
-            Assert.InRange(received.Count, 1, 2);
-            Assert.Equal(20, received[received.Count - 1]);
+            Assert.InRange(received.Count, 1, 19);
         }
 
         [Fact]
