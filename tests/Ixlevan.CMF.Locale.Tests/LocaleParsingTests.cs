@@ -23,6 +23,9 @@ namespace Ixlevan.CMF.Locale.Tests
             Assert.True(AppLocale.TryParseLocale("fr", "fr-CA", out var canadian));
             Assert.Equal("fr-CA", canadian.LocaleName);
             Assert.False(AppLocale.TryParseLocale("en", "QQ", out _));
+            Assert.False(AppLocale.TryParseLocale("ar", "ES", out _));
+            Assert.True(AppLocale.TryParseLocale("sr", "RS", out var serbian));
+            Assert.EndsWith("-RS", serbian.LocaleName);
 
             Assert.Equal("de-DE", AppLocale.FromCultureInfo(new CultureInfo("de-DE")).LocaleName);
             Assert.Throws<ArgumentNullException>(() => AppLocale.FromCultureInfo(null));

@@ -42,9 +42,8 @@ namespace Ixlevan.CMF.Locale.Helpers
             // Only the part before the first '-' is kept, so "en-GB" becomes "en". An empty or
             // all-dash name leaves no entries, and the [0] index then throws.
             languageName = languageName.Split('-', StringSplitOptions.RemoveEmptyEntries)[0];
-            // Language filtering is also a substring match, so this set can hold cultures of other
-            // languages whose names contain the code.
-            var languageCultures = allCultures.Where(c => c.Name.Contains(languageName, DefaultComparison));
+            // Only cultures whose language part is the language, so "ar" does not take "es-AR".
+            var languageCultures = allCultures.Where(c => c.TwoLetterISOLanguageName.Equals(languageName, DefaultComparison));
 
             // Attempt to find an exact match
             var directMatch = languageCultures.FirstOrDefault(c => c.Name.Equals(localeName, DefaultComparison));
@@ -62,7 +61,7 @@ namespace Ixlevan.CMF.Locale.Helpers
                 return localeCultures.First();
             }
             
-            // Return the first one whose language and locale parts both match
+            // Return the first one whose language part and region (the last part) both match
             return localeCultures.FirstOrDefault(c => FindMatchingCulture(c, languageName, localeName));
         }
 
@@ -76,7 +75,7 @@ namespace Ixlevan.CMF.Locale.Helpers
                 return false;
             }
             
-            if (localName[0].Equals(languageName, DefaultComparison) && localName[1].Equals(localeName, DefaultComparison))
+            if (localName[0].Equals(languageName, DefaultComparison) && localName[^1].Equals(localeName, DefaultComparison))
             {
                 return true;
             }
