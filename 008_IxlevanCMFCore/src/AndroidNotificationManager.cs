@@ -239,9 +239,7 @@ namespace Ixlevan.CMF.Core
                                .PutExtra(NotificationAction, button.Label)
                                .PutExtra(NotificationData, button.Data);
 
-                        // Request codes start at 0 for every notification, so buttons at the same
-                        // position in different notifications share a request code.
-                        var actionPendingIntent = PendingIntent.GetActivity(Application.Context, actionId, actionIntent, PendingIntentFlags.Immutable);
+                        var actionPendingIntent = PendingIntent.GetActivity(Application.Context, id * 100 + actionId, actionIntent, PendingIntentFlags.Immutable);
 
                         builder = builder.AddAction(0, button.Label, actionPendingIntent);
                         actionId++;

@@ -41,8 +41,8 @@ namespace Android.Content
         public virtual PackageManager PackageManager => DevicePackageManager;
 
         /// <summary>
-        /// Starts the installed activity that takes the intent; throws ActivityNotFoundException
-        /// when none does.
+        /// Starts the activity the intent names, or the installed activity that takes it; throws
+        /// ActivityNotFoundException when there is none.
         /// </summary>
         public virtual void StartActivity(Intent intent) => this.PackageManager.StartActivity(intent);
     }

@@ -1,7 +1,7 @@
 // Stand-in for Mono.Android: Android.Content.Intent with its extras (kept in a Bundle) and flags,
 // Intent filters, BroadcastReceiver and its attribute, ActivityNotFoundException, and the
-// device's PackageManager: an activity is started only when an installed app has a filter that
-// takes the intent.
+// device's PackageManager: an activity is started when the intent names it, or when an installed
+// app has a filter that takes the intent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -222,7 +222,7 @@ namespace Android.Content.PM
 
         internal void StartActivity(Intent intent)
         {
-            if (!this.activities.Any(filter => filter.Matches(intent)))
+            if (intent.ComponentType == null && !this.activities.Any(filter => filter.Matches(intent)))
             {
                 throw new ActivityNotFoundException("No Activity found to handle " + intent.Action + " " + intent.Type);
             }

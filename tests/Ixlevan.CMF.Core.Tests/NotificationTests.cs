@@ -31,8 +31,10 @@ namespace Ixlevan.CMF.Core.Tests
             Assert.Equal("Message", notification.Extras.GetString(Notification.ExtraText));
             Assert.Equal((3, 7, 9), (notification.Defaults, notification.Icon, notification.LargeIcon.ResourceId));
             Assert.Equal(new[] { "Yes", "No" }, notification.Actions.Select(a => a.Title));
-            var tapped = AndroidNotificationManager.GetNotificationEventArgs(notification.Actions[1].ActionIntent.Intent);
-            Assert.Equal((1, "Title", "Message", "No", "d2"), (tapped.Id, tapped.Title, tapped.Message, tapped.Action, tapped.Data));
+            Manager.SendNotification(12, "Second", "Other", null, new[] { new NotificationButton { Label = "Yes", Data = "e1" } });
+            Posted(12).Actions[0].ActionIntent.Send();
+            var tapped = AndroidNotificationManager.GetNotificationEventArgs(Application.Context.PackageManager.StartedIntents.Last());
+            Assert.Equal((12, "Second", "Other", "Yes", "e1"), (tapped.Id, tapped.Title, tapped.Message, tapped.Action, tapped.Data));
             Assert.Null(AndroidNotificationManager.GetNotificationEventArgs(notification.ContentIntent.Intent));
             Assert.Null(AndroidNotificationManager.GetNotificationEventArgs(null));
         }
