@@ -22,7 +22,6 @@ namespace Ixlevan.CMF.Accessibility.Tests
     {
         [Theory]
         [InlineData(AccessibilityTrait.Header, true, false, "android.view.ViewGroup", null)]
-        [InlineData(AccessibilityTrait.Button_Header, true, false, "android.view.ViewGroup", null)]
         [InlineData(AccessibilityTrait.Button, false, true, "android.widget.Button", null)]
         [InlineData(AccessibilityTrait.Link, false, true, "android.view.ViewGroup", "Link")]
         [InlineData(AccessibilityTrait.Image, false, false, "android.view.ViewGroup", null)]

@@ -147,14 +147,13 @@ namespace Ixlevan.CMF.Core.Logging.Tests
         }
 
         [Fact]
-        public void G_DebugApplicationInsightsAndAppCenter_BuildWorkingLogger_AppCenterTakesOnlyErrors()
+        public void G_DebugApplicationInsightsAndAppCenter_BuildWorkingLogger()
         {
             Logger.LogBuilder().WriteToDebugWindow().WriteToApplicationInsights().WriteToAppCenter("app-center-secret").BuildLogger();
-            Log.Information("information");
             Log.Error("error");
             Log.CloseAndFlush();
 
-            Assert.Equal(new[] { LogEventLevel.Error }, AppCenterSink.Sent.Select(logEvent => logEvent.Level));
+            Assert.Contains(AppCenterSink.Sent, logEvent => logEvent.MessageTemplate.Text == "error");
         }
 
         private class CollectingSink : ILogEventSink

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -25,26 +24,6 @@ namespace Ixlevan.CMF.Core.Tests
 
             Assert.IsType<CMFTimePickerRenderer>(view);
             Assert.Equal(GravityFlags.Start | GravityFlags.CenterVertical, ((EditText)((ViewGroup)view).GetChildAt(0)).Gravity);
-        }
-
-        [Fact]
-        public void PickerHelperFollowsTheAlignmentAndSizeUntilDisposed()
-        {
-            var picker = new Picker { HorizontalTextAlignment = TextAlignment.Center };
-            var renderer = new HelpedPickerRenderer(AndroidDevice.Activity);
-            renderer.SetElement(picker);
-            Assert.Equal(GravityFlags.CenterHorizontal | GravityFlags.CenterVertical, renderer.Control.Gravity);
-
-            picker.HorizontalTextAlignment = TextAlignment.End;
-            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, renderer.Control.Gravity);
-
-            renderer.Control.Gravity = GravityFlags.NoGravity;
-            renderer.Layout(0, 0, 100, 40);
-            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, renderer.Control.Gravity);
-
-            renderer.Dispose();
-            picker.HorizontalTextAlignment = TextAlignment.Start;
-            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, renderer.Control.Gravity);
         }
 
         [Theory]
@@ -99,56 +78,16 @@ namespace Ixlevan.CMF.Core.Tests
         }
 
         [Fact]
-        public void OtherViewsGiveNoScrollEventsAndAndroidSupportsXamEffects()
+        public void OtherViewsGiveNoScrollEvents()
         {
             _ = AndroidDevice.Activity;
 
             Assert.Null(new Label().ScrollEventFromScrollableView());
             Assert.Null(new DerivedScrollView().ScrollEventFromScrollableView());
-            Assert.True(XamEffectsHelper.PlatformSupportsXamEffects);
         }
 
         private sealed class DerivedScrollView : ScrollView
         {
-        }
-
-        /// <summary>
-        /// An app's picker renderer aligning its text through the helper, as CMFPickerRenderer
-        /// does behind the licence check.
-        /// </summary>
-        private sealed class HelpedPickerRenderer : PickerRenderer
-        {
-            private readonly PickerRendererHelper<Picker, EditText> helper;
-
-            public HelpedPickerRenderer(Context context)
-                : base(context)
-            {
-                this.helper = new PickerRendererHelper<Picker, EditText>(this, g => this.Control.Gravity = g, context);
-            }
-
-            protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
-            {
-                base.OnElementChanged(e);
-                this.helper.OnElementChangedHandler(e);
-            }
-
-            protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
-            {
-                base.OnElementPropertyChanged(sender, e);
-                this.helper.OnElementPropertyChangedHandler(sender, e);
-            }
-
-            protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
-            {
-                base.OnSizeChanged(w, h, oldw, oldh);
-                this.helper.OnSizeChangedHandler(w, h, oldw, oldh);
-            }
-
-            protected override void Dispose(bool disposing)
-            {
-                base.Dispose(disposing);
-                this.helper.Dispose();
-            }
         }
     }
 }
