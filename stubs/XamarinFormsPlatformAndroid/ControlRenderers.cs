@@ -1,9 +1,15 @@
 // Stand-in for the Xamarin.Forms Android platform: the renderers of the label, slider, progress
 // bar, activity indicator, picker, time picker and image, each showing its element by a native
-// control it creates on the first element, as the platform's do.
+// control it creates on the first element, as the platform's do. The label's and the image's are
+// registered as the platform registers its own.
 using Android.Content;
 using Android.Widget;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using AProgressBar = Android.Widget.ProgressBar;
+
+[assembly: ExportRenderer(typeof(Label), typeof(LabelRenderer))]
+[assembly: ExportRenderer(typeof(Image), typeof(ImageRenderer))]
 
 namespace Xamarin.Forms.Platform.Android
 {

@@ -1,6 +1,8 @@
 // Stand-in for the Xamarin.Forms Android platform: FormsAppCompatActivity, the activity that shows
-// an application's MainPage as the platform does: it creates the page's renderers, sends the page
-// Appearing, then lays the page out over the screen, natively and in Forms.
+// an application's MainPage, or the modal page pushed over it, as the platform does: it creates the
+// page's renderers (a page shown before keeps its own), sends the page Appearing and the page it
+// covers Disappearing, then lays the page out over the screen, natively and in Forms.
+using System.Linq;
 using Android.App;
 using Xamarin.Forms;
 using FormsApplication = Xamarin.Forms.Application;
@@ -21,6 +23,8 @@ namespace Xamarin.Forms.Platform.Android
                     this.SetPage(application.MainPage);
                 }
             };
+            application.ModalPushed += (sender, e) => this.SetPage(e.Modal);
+            application.ModalPopped += (sender, e) => this.SetPage(application.MainPage.Navigation.ModalStack.LastOrDefault() ?? application.MainPage);
             this.SetPage(application.MainPage);
         }
 
@@ -33,7 +37,7 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             }
 
-            IVisualElementRenderer renderer = Platform.CreateRendererWithContext(newPage, this);
+            IVisualElementRenderer renderer = Platform.GetRenderer(newPage) ?? Platform.CreateRendererWithContext(newPage, this);
             newPage.SendAppearing();
             var metrics = this.Resources.DisplayMetrics;
             newPage.Layout(new Rectangle(0, 0, metrics.WidthPixels / metrics.Density, metrics.HeightPixels / metrics.Density));

@@ -1,6 +1,8 @@
-// Stand-in for the Xamarin.Forms Android platform: the renderers of pages, of the master-detail
-// page (a drawer layout whose drawer is the master's view, kept in step with IsPresented) and of
-// the entry (an EditText control), registered as the platform registers its own.
+// Stand-in for the Xamarin.Forms Android platform: the renderers of pages, of the navigation page
+// (its current page appears as it is pushed or popped to, and the page it replaces disappears), of
+// the master-detail page (a drawer layout whose drawer is the master's view, kept in step with
+// IsPresented), of the frame and of the entry (an EditText control), registered as the platform
+// registers its own.
 #pragma warning disable CS0618 // MasterDetailPage is obsolete; the platform still renders it
 using System.ComponentModel;
 using Android.Content;
@@ -10,7 +12,9 @@ using Xamarin.Forms.Platform.Android;
 using AView = Android.Views.View;
 
 [assembly: ExportRenderer(typeof(Page), typeof(PageRenderer))]
+[assembly: ExportRenderer(typeof(NavigationPage), typeof(NavigationPageRenderer))]
 [assembly: ExportRenderer(typeof(MasterDetailPage), typeof(MasterDetailRenderer))]
+[assembly: ExportRenderer(typeof(Frame), typeof(FrameRenderer))]
 [assembly: ExportRenderer(typeof(Entry), typeof(EntryRenderer))]
 
 namespace Xamarin.Forms.Platform.Android
@@ -20,6 +24,33 @@ namespace Xamarin.Forms.Platform.Android
         public PageRenderer(Context context)
             : base(context)
         {
+        }
+    }
+
+    public partial class NavigationPageRenderer : VisualElementRenderer<NavigationPage>
+    {
+        private Page currentPage;
+
+        public NavigationPageRenderer(Context context)
+            : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<NavigationPage> e)
+        {
+            base.OnElementChanged(e);
+            this.currentPage = e.NewElement.CurrentPage;
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == NavigationPage.CurrentPageProperty.PropertyName)
+            {
+                this.currentPage?.SendDisappearing();
+                this.currentPage = this.Element.CurrentPage;
+                this.currentPage?.SendAppearing();
+            }
         }
     }
 
@@ -75,6 +106,14 @@ namespace Xamarin.Forms.Platform.Android
                     this.OpenDrawer(drawerView);
                 }
             }
+        }
+    }
+
+    public partial class FrameRenderer : VisualElementRenderer<Frame>
+    {
+        public FrameRenderer(Context context)
+            : base(context)
+        {
         }
     }
 

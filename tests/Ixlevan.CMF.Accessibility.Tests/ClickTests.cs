@@ -67,6 +67,23 @@ namespace Ixlevan.CMF.Accessibility.Tests
             Assert.Equal(1, executedBeforeTapped);
         }
 
+        [Fact]
+        public void ScreenReaderClickAndEnterOnTheFrameRunItsCommandAndFlipTheSwitch()
+        {
+            AndroidDevice.AccessibilityManager.IsEnabled = true;
+            var customSwitch = new CustomSwitch();
+            var frameView = AndroidDevice.ShowInPage(new AccessibleFrame { AccessibilityClickCommand = new Command(() => this.executed++) });
+            Assert.True(ViewCompat.PerformAccessibilityAction(frameView, AccessibilityNodeInfoCompat.ActionClick, null));
+            frameView.OnKeyUp(Keycode.Enter, new KeyEvent(KeyEventActions.Up, Keycode.Enter));
+            var switchView = AndroidDevice.ShowInPage(customSwitch);
+            Assert.True(ViewCompat.PerformAccessibilityAction(switchView, AccessibilityNodeInfoCompat.ActionClick, null));
+            Assert.True(customSwitch.IsOn);
+            switchView.OnKeyUp(Keycode.Enter, new KeyEvent(KeyEventActions.Up, Keycode.Enter));
+
+            AndroidDevice.AccessibilityManager.IsEnabled = false;
+            Assert.Equal((2, false), (this.executed, customSwitch.IsOn));
+        }
+
         [Theory]
         [InlineData(ViewEventTypes.Clicked, 1)]
         [InlineData(ViewEventTypes.Focused, 0)]

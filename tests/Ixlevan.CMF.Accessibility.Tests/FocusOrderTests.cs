@@ -18,22 +18,26 @@ namespace Ixlevan.CMF.Accessibility.Tests
         [InlineData("content")]
         [InlineData("popup")]
         [InlineData("master")]
+        [InlineData("pushed")]
+        [InlineData("modal")]
         public void MarkedViewsGetIdsAndWrappingUpDownLinksWhenThePageIsShown(string pageKind)
         {
-            View first = Marked(new AccessibleContentView()), second = Marked(new Entry()), third = Marked(new AccessibleContentView());
+            View first = Marked(new AccessibleContentView()), second = Marked(new Entry()), third = Marked(new Label());
             var unmarked = new AccessibleContentView();
             var content = new StackLayout { Children = { first, unmarked, new Frame { Content = second }, third } };
             switch (pageKind)
             {
                 case "content": AndroidDevice.Show(new AccessibleBaseContentPage { Content = content }); break;
                 case "popup": AndroidDevice.Show(new AccessibleBasePopupPage { Content = content }); break;
+                case "pushed": AndroidDevice.Show(new NavigationPage(new ContentPage())).PushAsync(new AccessibleBaseContentPage { Content = content }, false); break;
+                case "modal": AndroidDevice.Show(new ContentPage()).Navigation.PushModalAsync(new AccessibleBaseContentPage { Content = content }, false); break;
                 default: AndroidDevice.Show(new AccessibleMasterDetailPage { Master = new ContentPage { Title = "Menu", Content = content }, Detail = new ContentPage() }); break;
             }
 
             // Id, Up, Left, Down, Forward, Right
             Assert.Equal(new[] { 1000, -1, -1, 1001, 1001, 1001 }, Links(Platform.GetRenderer(first).View));
             Assert.Equal(new[] { 1001, 1000, 1000, 1002, 1002, 1002 }, Links(Platform.GetRenderer(second).View.FirstChild()));
-            Assert.Equal(new[] { 1002, 1001, 1001, 1000, 1000, 1000 }, Links(Platform.GetRenderer(third).View));
+            Assert.Equal(new[] { 1002, 1001, 1001, 1000, 1000, 1000 }, Links(Platform.GetRenderer(third).View.FirstChild()));
             Assert.Equal(-1, Platform.GetRenderer(unmarked).View.Id);
         }
 
