@@ -38,9 +38,6 @@ namespace Android.Graphics.Drawables
     public enum ShapeType
     {
         Rectangle = 0,
-        Oval = 1,
-        Line = 2,
-        Ring = 3,
     }
 
     public partial class GradientDrawable : Drawable

@@ -1,7 +1,7 @@
 // Stand-in for Mono.Android: the rest of Android.Graphics that part 008 calls. The device draws
-// nothing: a canvas keeps its saved clip depth, paths, paints and typefaces keep what they are
-// given, a bitmap decoded from a resource knows its id. Also Android.Content.Res.ColorStateList
-// (colours per state set) and Drawable.SetColorFilter.
+// nothing: a canvas keeps its saved clip depth, paints keep their colour, stroke width,
+// anti-aliasing and typeface, a bitmap decoded from a resource knows its id. Also
+// Android.Content.Res.ColorStateList and Drawable.SetColorFilter.
 using System.Collections.Generic;
 
 namespace Android.Graphics
@@ -22,7 +22,6 @@ namespace Android.Graphics
     {
         public enum Mode
         {
-            Clear = 0,
             SrcAtop = 9,
             Multiply = 13,
         }
@@ -36,13 +35,7 @@ namespace Android.Graphics
     {
         public PorterDuffColorFilter(Color color, PorterDuff.Mode mode)
         {
-            this.Color = color;
-            this.Mode = mode;
         }
-
-        public Color Color { get; }
-
-        public PorterDuff.Mode Mode { get; }
     }
 
     public enum TypefaceStyle
@@ -57,10 +50,7 @@ namespace Android.Graphics
     {
         private Typeface(string assetPath)
         {
-            this.AssetPath = assetPath;
         }
-
-        public string AssetPath { get; }
 
         public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface(path);
     }
@@ -84,9 +74,7 @@ namespace Android.Graphics
     {
         public enum Style
         {
-            Fill = 0,
             Stroke = 1,
-            FillAndStroke = 2,
         }
 
         public bool AntiAlias { get; set; }
@@ -97,24 +85,23 @@ namespace Android.Graphics
 
         public Typeface Typeface { get; private set; }
 
-        public Style PaintStyle { get; private set; }
-
-        public void SetStyle(Style style) => this.PaintStyle = style;
+        public void SetStyle(Style style)
+        {
+        }
 
         public Typeface SetTypeface(Typeface typeface) => this.Typeface = typeface;
     }
 
     public partial class Path : Java.Lang.Object
     {
-        private readonly List<(float X, float Y, float Radius)> circles = new List<(float, float, float)>();
-
         public enum Direction
         {
-            Cw = 0,
             Ccw = 1,
         }
 
-        public void AddCircle(float x, float y, float radius, Direction dir) => this.circles.Add((x, y, radius));
+        public void AddCircle(float x, float y, float radius, Direction dir)
+        {
+        }
     }
 
     public partial class Canvas : Java.Lang.Object
@@ -150,9 +137,9 @@ namespace Android.Graphics.Drawables
 {
     public abstract partial class Drawable
     {
-        public ColorFilter ColorFilter { get; private set; }
-
-        public void SetColorFilter(ColorFilter colorFilter) => this.ColorFilter = colorFilter;
+        public void SetColorFilter(ColorFilter colorFilter)
+        {
+        }
     }
 }
 
@@ -160,13 +147,8 @@ namespace Android.Content.Res
 {
     public partial class ColorStateList : Java.Lang.Object
     {
-        private readonly int[][] states;
-        private readonly int[] colors;
-
         public ColorStateList(int[][] states, int[] colors)
         {
-            this.states = states;
-            this.colors = colors;
         }
     }
 }

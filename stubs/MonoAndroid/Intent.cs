@@ -13,10 +13,6 @@ namespace Android.OS
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public int Size() => this.values.Count;
-
-        public bool ContainsKey(string key) => this.values.ContainsKey(key);
-
         public string GetString(string key) => this.values.TryGetValue(key, out var value) ? value as string : null;
 
         internal object Get(string key) => this.values.TryGetValue(key, out var value) ? value : null;

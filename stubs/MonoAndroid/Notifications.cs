@@ -15,37 +15,30 @@ namespace Android.App
 {
     public enum NotificationImportance
     {
-        None = 0,
-        Min = 1,
-        Low = 2,
         Default = 3,
-        High = 4,
     }
 
     public partial class NotificationChannel : Java.Lang.Object
     {
-        private long[] vibrationPattern;
-
         public NotificationChannel(string id, Java.Lang.ICharSequence name, NotificationImportance importance)
         {
             this.Id = id;
             this.Name = name?.ToString();
-            this.Importance = importance;
         }
 
         public string Id { get; }
 
         public string Name { get; internal set; }
 
-        public NotificationImportance Importance { get; }
-
         public string Description { get; set; }
 
-        public bool ShouldVibrate { get; private set; }
+        public void SetVibrationPattern(long[] vibrationPattern)
+        {
+        }
 
-        public void SetVibrationPattern(long[] vibrationPattern) => this.vibrationPattern = vibrationPattern;
-
-        public void EnableVibration(bool vibration) => this.ShouldVibrate = vibration;
+        public void EnableVibration(bool vibration)
+        {
+        }
     }
 
     public partial class Notification : Java.Lang.Object
@@ -71,12 +64,9 @@ namespace Android.App
         {
             public Action(int icon, string title, PendingIntent intent)
             {
-                this.Icon = icon;
                 this.Title = title;
                 this.ActionIntent = intent;
             }
-
-            public int Icon { get; }
 
             public string Title { get; }
 
@@ -259,7 +249,6 @@ namespace Android.App
     public enum AlarmType
     {
         RtcWakeup = 0,
-        Rtc = 1,
     }
 
     public partial class AlarmManager : Java.Lang.Object

@@ -6,7 +6,6 @@ namespace Android.OS
     {
         Kitkat = 19,
         Lollipop = 21,
-        M = 23,
         O = 26,
         R = 30,
     }

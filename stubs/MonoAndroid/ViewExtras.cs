@@ -15,22 +15,16 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
         CenterHorizontal = 0x01,
         Top = 0x30,
-        Left = 0x03,
-        Right = 0x05,
         CenterVertical = 0x10,
-        Center = 0x11,
         Start = 0x00800003,
         End = 0x00800005,
     }
 
     public enum LayerType
     {
-        None = 0,
         Software = 1,
-        Hardware = 2,
     }
 
     public partial class View
@@ -42,13 +36,9 @@ namespace Android.Views
             bool OnLongClick(View v);
         }
 
-        public bool LongClickable { get; set; }
-
         public float Elevation { get; set; }
 
         public StatusBarVisibility SystemUiVisibility { get; set; }
-
-        public LayerType LayerType { get; private set; }
 
         public int Width => this.Right - this.Left;
 
@@ -63,12 +53,8 @@ namespace Android.Views
 
         public bool IsFocused => (this.Context as Activity)?.Window.CurrentFocus == this;
 
-        /// <summary>
-        /// Makes the view long-clickable.
-        /// </summary>
         public void SetOnLongClickListener(IOnLongClickListener l)
         {
-            this.LongClickable = true;
             this.onLongClickListener = l;
         }
 
@@ -107,7 +93,9 @@ namespace Android.Views
 
         public void SetBackgroundColor(Color color) => this.Background = new ColorDrawable(color);
 
-        public void SetLayerType(LayerType layerType, Paint paint) => this.LayerType = layerType;
+        public void SetLayerType(LayerType layerType, Paint paint)
+        {
+        }
 
         public void Invalidate()
         {

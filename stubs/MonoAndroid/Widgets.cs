@@ -24,9 +24,9 @@ namespace Android.Widget
 
         public GravityFlags Gravity { get; set; } = GravityFlags.Start | GravityFlags.Top;
 
-        public Color CurrentTextColor { get; private set; }
-
-        public void SetTextColor(Color color) => this.CurrentTextColor = color;
+        public void SetTextColor(Color color)
+        {
+        }
     }
 
     public partial class ProgressBar : View
@@ -108,7 +108,6 @@ namespace Android.Widget
     public enum ToastLength
     {
         Short = 0,
-        Long = 1,
     }
 
     public partial class Toast : Java.Lang.Object
@@ -117,9 +116,7 @@ namespace Android.Widget
 
         private Toast(Context context, string text, ToastLength duration)
         {
-            this.Context = context;
             this.Text = text;
-            this.Duration = duration;
         }
 
         /// <summary>
@@ -127,11 +124,7 @@ namespace Android.Widget
         /// </summary>
         public static IReadOnlyList<Toast> Shown => ShownToasts;
 
-        public Context Context { get; }
-
         public string Text { get; }
-
-        public ToastLength Duration { get; }
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context, text, duration);
 

@@ -21,10 +21,7 @@ namespace Android.Views
     [Flags]
     public enum StatusBarVisibility
     {
-        Visible = 0,
         LowProfile = 1,
-        HideNavigation = 2,
-        Fullscreen = 4,
         LightStatusBar = 0x2000,
     }
 
@@ -49,11 +46,8 @@ namespace Android.Views
 
         public Window(Context context)
         {
-            this.Context = context;
             this.DecorView = new DecorView(context, this);
         }
-
-        public Context Context { get; }
 
         /// <summary>
         /// The live attributes; setting copies the given ones into them.
@@ -146,14 +140,12 @@ namespace Android.Views.InputMethods
     public enum HideSoftInputFlags
     {
         None = 0,
-        ImplicitOnly = 1,
     }
 
     [Flags]
     public enum ShowFlags
     {
         None = 0,
-        Implicit = 1,
     }
 
     public partial class InputMethodManager : Java.Lang.Object
