@@ -7,7 +7,6 @@ using Android.Widget;
 using Ixlevan.CMF.Core.Platforms.Android.Helpers;
 using Ixlevan.CMF.Core.Shared.Helpers;
 using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xunit;
 using FormsListView = Xamarin.Forms.ListView;
