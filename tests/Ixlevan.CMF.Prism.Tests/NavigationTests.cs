@@ -130,6 +130,14 @@ namespace Ixlevan.CMF.Prism.Tests
             Assert.Collection(aggregate.InnerExceptions,
                 ex => Assert.Contains("'MissingPage'", ex.Message),
                 ex => Assert.Contains("'MissingErrorPage'", ex.Message));
+
+            Reporter.Clear();
+            this.app.Container.RegisterSingleton<INavigationFailedHandler>(() => new SilentFailure());
+
+            Assert.False(await Task.Run(() => this.navigation.TryNavigateAsync("MissingPage")));
+
+            aggregate = Assert.IsType<AggregateException>(Assert.Single(Reporter.Errors).Exception);
+            Assert.Contains("'MissingPage'", Assert.Single(aggregate.InnerExceptions).Message);
         }
 
         [Fact]
@@ -166,6 +174,10 @@ namespace Ixlevan.CMF.Prism.Tests
             var chain = new[] { exception, exception.InnerException, exception.InnerException.InnerException };
             Assert.IsType<FormatException>(chain[2]);
             Assert.Equal(string.Join("\n", chain.Select(ex => ex.Message + "\n" + ex.StackTrace)), message);
+
+            Reporter.Clear();
+            await new SilentFailure().NavigateAsyncWithLog("SecondPage");
+            Assert.Null(Assert.Single(Reporter.Errors).Exception);
         }
 
         [Fact]

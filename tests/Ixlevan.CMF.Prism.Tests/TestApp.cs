@@ -93,6 +93,28 @@ namespace Ixlevan.CMF.Prism.Tests
     }
 
     /// <summary>
+    /// Navigation that fails without an exception, as a navigation service or as an app's navigation failed handler.
+    /// </summary>
+    sealed class SilentFailure : INavigationService, INavigationFailedHandler, INavigationResult
+    {
+        public bool Success => false;
+
+        public Exception Exception => null;
+
+        Task<INavigationResult> Fail() => Task.FromResult<INavigationResult>(this);
+
+        public Task<INavigationResult> NavigateAsync(string name, INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true) => this.Fail();
+
+        public Task<INavigationResult> NavigateAsync(Uri uri, INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true) => this.Fail();
+
+        public Task<INavigationResult> GoBackAsync(INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true) => this.Fail();
+
+        public Task<INavigationResult> GoBackToRootAsync(INavigationParameters parameters = null) => this.Fail();
+
+        public Task<INavigationResult> NavigateToErrorPage(INavigationService navigationService, INavigationParameters navigationParameters) => this.Fail();
+    }
+
+    /// <summary>
     /// An app's error reporter that keeps what it is told.
     /// </summary>
     sealed class RecordingReporter : IPrismErrorReporter

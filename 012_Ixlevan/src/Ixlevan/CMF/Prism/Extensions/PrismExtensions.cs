@@ -30,15 +30,14 @@ namespace Ixlevan.CMF.Prism.Extensions
                 return;
             }
 
-            // A failed result is assumed to carry an exception; a failure with a null exception
-            // throws here.
-            var fullStackTrace = navigationResult.Exception.Message;
+            // A failed result may carry no exception; it is still reported, with no exception.
+            var fullStackTrace = navigationResult.Exception?.Message;
 
-            fullStackTrace += "\n" + navigationResult.Exception.StackTrace;
+            fullStackTrace += "\n" + navigationResult.Exception?.StackTrace;
 
             // Each inner exception's message and stack trace are appended so the report shows the
             // whole chain, outermost first.
-            for (var innerEx = navigationResult.Exception.InnerException;
+            for (var innerEx = navigationResult.Exception?.InnerException;
                  innerEx != null;
                  innerEx = innerEx.InnerException)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Ardalis.GuardClauses;
 using Ixlevan.CMF.Prism.Abstractions;
@@ -67,13 +68,12 @@ namespace Ixlevan.CMF.Prism.Services
 			var fallbackResult = await NavigateToErrorPage(fallback, navigationService, navigationParameters);
 
 			// Both exceptions are wrapped together so the reporter sees why the original
-			// navigation failed and why the fallback failed.
+			// navigation failed and why the fallback failed; a result that carries no exception
+			// adds none, as the aggregate takes no null entries.
 			if (!fallbackResult.Success)
 			{
 				//Fallback failed, call error reporter
-				var ex = new AggregateException(failedResult.Exception, fallbackResult.Exception);
-				// Either inner exception may be null; the aggregate accepts null entries only if
-				// the runtime tolerates them, so reporters should not assume both are set.
+				var ex = new AggregateException(new[] { failedResult.Exception, fallbackResult.Exception }.Where(e => e != null));
 				this.navigationErrorReporter.ReportError(ex, "Navigation & fallback navigation failed, no navigation will be performed");
 				return false;
 			}
