@@ -31,10 +31,20 @@ namespace Ixlevan.CMF.Accessibility.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
             base.OnElementChanged(e);
+            // The page this renderer leaves no longer calls it back.
+            if (e.OldElement is AccessibleBaseContentPage oldPage)
+                oldPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
             // Runs once the element exists, and again on ReloadNativeView and on layout changes,
             // because native views and their ids can be replaced.
             SetFocusOrder();
             BaseContentPage.ReloadNativeView += BaseContentPage_ReloadNativeView;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && BaseContentPage != null)
+                BaseContentPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+            base.Dispose(disposing);
         }
 
         private void BaseContentPage_ReloadNativeView()

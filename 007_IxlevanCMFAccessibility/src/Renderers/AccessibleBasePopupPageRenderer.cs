@@ -32,10 +32,19 @@ namespace Ixlevan.CMF.Accessibility.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<Page> e)
         {
             base.OnElementChanged(e);
+            // The popup this renderer leaves no longer calls it back.
+            if (e.OldElement is AccessibleBasePopupPage oldPage)
+                oldPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
             SetFocusOrder();
             // ReloadNativeView lets shared code ask for the order to be applied again after it has
             // swapped views.
             BasePopupPage.ReloadNativeView += BaseContentPage_ReloadNativeView;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && BasePopupPage != null)
+                BasePopupPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+            base.Dispose(disposing);
         }
         private void BaseContentPage_ReloadNativeView()
         {

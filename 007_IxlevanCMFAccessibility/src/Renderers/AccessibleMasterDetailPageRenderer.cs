@@ -60,8 +60,18 @@ namespace Ixlevan.CMF.Accessibility.Renderers
         protected override void OnElementChanged(VisualElement oldElement, VisualElement newElement)
         {
             base.OnElementChanged(oldElement, newElement);
+            // The page this renderer leaves no longer calls it back.
+            if (oldElement is AccessibleMasterDetailPage oldPage)
+                oldPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
             SetFocusOrder();
             AccessibleMasterDetailPage.ReloadNativeView += BaseContentPage_ReloadNativeView;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && AccessibleMasterDetailPage != null)
+                AccessibleMasterDetailPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+            base.Dispose(disposing);
         }
         private void BaseContentPage_ReloadNativeView()
         {
