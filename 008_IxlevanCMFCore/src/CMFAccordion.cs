@@ -15,6 +15,7 @@ namespace Ixlevan.CMF.Core
     {
         private ControlTemplate accordionTemplate = new ControlTemplate(typeof(AccordionTemplate));
         private double lastScrollAmount;
+        private IDisposable hideHeaderSubscription;
 
         #region Property definitions
 
@@ -304,11 +305,11 @@ namespace Ixlevan.CMF.Core
         {
             if (IsBodyVisible)
             {
-                HeaderActualBackgroundColor = HeaderBackgroundColor;
+                HeaderActualBackgroundColor = HeaderOpenedBackgroundColor;
             }
             else
             {
-                HeaderActualBackgroundColor = HeaderOpenedBackgroundColor;
+                HeaderActualBackgroundColor = HeaderBackgroundColor;
             }
         }
 
@@ -364,7 +365,7 @@ namespace Ixlevan.CMF.Core
 
         #region ShowHeader
         /// <summary>
-        /// Each time content is assigned, a new subscription is added for it. When the helper
+        /// Each time content is assigned, its subscription replaces and disposes the previous one. When the helper
         /// returns no listener, nothing is subscribed and the header stays as it is. The header
         /// hides only after the content has scrolled more than 150 past the last recorded position,
         /// and shows again on any scroll back above it. For example, starting from 0, a scroll to
@@ -374,7 +375,8 @@ namespace Ixlevan.CMF.Core
         void AddHideHeaderScrollEvent(Xamarin.Forms.View view)
         {
             var listener = view.ScrollEventFromScrollableView();
-            listener?.Subscribe(x =>
+            hideHeaderSubscription?.Dispose();
+            hideHeaderSubscription = listener?.Subscribe(x =>
             {
                 if (x.EventArgs.ScrollY > lastScrollAmount + 150)
                 {
