@@ -7,19 +7,21 @@ namespace Ixlevan.CMF.Core
 {
     public class CMFActivityIndicator : ContentView
     {
-        public static readonly BindableProperty ActivityIndicatorContentProperty = BindableProperty.Create(propertyName: nameof(ActivityIndicatorContent), returnType: typeof(View), declaringType: typeof(CMFActivityIndicator), defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty ActivityIndicatorContentProperty = BindableProperty.Create(propertyName: nameof(ActivityIndicatorContent), returnType: typeof(View), declaringType: typeof(CMFActivityIndicator), defaultBindingMode: BindingMode.TwoWay, propertyChanged: (bindable, oldVal, newVal) =>
+        {
+            if (newVal is IActivityIndicator)
+            {
+                // Setting this property starts the loop, so reading it leaves a stopped indicator
+                // stopped.
+                ((CMFActivityIndicator)bindable)._animations = ((IActivityIndicator)newVal).Animations;
+                ((CMFActivityIndicator)bindable).Start();
+            }
+        });
         public View ActivityIndicatorContent
         {
             get
             {
                 View v = (View)GetValue(ActivityIndicatorContentProperty);
-                if (v is IActivityIndicator)
-                {
-                    // Reading this property starts the loop as a side effect, so any getter call
-                    // (including bindings) replaces the animation set and commits the loops again.
-                    _animations = ((IActivityIndicator)v).Animations;
-                    Start();
-                }
 
                 return v;
             }
@@ -104,7 +106,7 @@ namespace Ixlevan.CMF.Core
         public void Stop()
         {
             _playing = false;
-            // Clearing the set means a later Start does nothing until the content property is read
+            // Clearing the set means a later Start does nothing until the content property is set
             // again.
             _animations = null;
         }
