@@ -69,9 +69,11 @@ namespace Ixlevan.CMF.Core
 					IsClippedToBounds = false,
 				};
 
+				// The shadow view binds to the card's Elevation, so it alone takes the card as context.
 				CMFCardViewShadowView cardViewShadowView = new CMFCardViewShadowView()
 				{
-					IsClippedToBounds = false
+					IsClippedToBounds = false,
+					BindingContext = this
 				};
 
 				layout.Children.Add(cardViewShadowView, new Rectangle(0, 0, 1, 1), AbsoluteLayoutFlags.All);
@@ -82,26 +84,26 @@ namespace Ixlevan.CMF.Core
 			{
 				Content = container;
 			}
-			Content.BindingContext = this;
+			Content.BindingContext = BindingContext;
 
 			Command = new Command(() => OnTapped(Content, new TappedEventArgs(BindingContext)));
 
 			if (!XamEffectsHelper.PlatformSupportsXamEffects)
 			{
 				TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
-				tapGestureRecognizer.Command = Command;
+				tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(Command), source: this));
 				GestureRecognizers.Add(tapGestureRecognizer);
 			}
 		}
 
 		/// <summary>
-		/// Content's context is set back to the card after every change, so the template bindings
-		/// keep resolving against this card.
+		/// Content's context is set to the card's own context after every change, so the presented
+		/// CardViewContent resolves against it. The template binds to the card through TemplateBinding.
 		/// </summary>
 		protected override void OnBindingContextChanged()
 		{
 			base.OnBindingContextChanged();
-			Content.BindingContext = this;
+			Content.BindingContext = BindingContext;
 		}
 	}
 }
