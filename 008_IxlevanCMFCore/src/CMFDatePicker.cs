@@ -45,12 +45,10 @@ namespace Ixlevan.CMF.Core
 			{
 				if (value != null)
 				{
-					Date[0] = value.Value.Year;
-					Date[1] = value.Value.Month;
 					// The days must be rebuilt for the new month and year before the day is
-					// written.
+					// selected.
 					PopulateDays(value.Value.Year, value.Value.Month);
-					Date[2] = value.Value.Day;
+					this.SelectedItem = new ObservableCollection<object> { Month[value.Value.Month - 1], Day[value.Value.Day - 1], value.Value.Year.ToString() };
 				}
 				else
 				{
@@ -88,14 +86,14 @@ namespace Ixlevan.CMF.Core
 
 			if (Device.RuntimePlatform == Device.Android)
 			{
-				Headers.Add("DAY");
 				Headers.Add("MONTH");
+				Headers.Add("DAY");
 				Headers.Add("YEAR");
 			}
 			else
 			{
-				Headers.Add("Day");
 				Headers.Add("Month");
+				Headers.Add("Day");
 				Headers.Add("Year");
 			}
 
@@ -178,7 +176,7 @@ namespace Ixlevan.CMF.Core
 							// Repopulate the days column with days of new selected month.
 							var daysInMonth = new ObservableCollection<object>();
 
-							var newMonth = DateTime.ParseExact(Months[(e.NewValue as System.Collections.IList)[0].ToString()], "MMMM", System.Globalization.CultureInfo.InvariantCulture).Month;
+							var newMonth = DateTime.ParseExact(Months[(e.NewValue as System.Collections.IList)[0].ToString()], "MMMM", System.Globalization.CultureInfo.CurrentCulture).Month;
 
 							var year = int.Parse((e.NewValue as System.Collections.IList)[2].ToString());
 
@@ -247,7 +245,7 @@ namespace Ixlevan.CMF.Core
 		/// </summary>
 		public int GetColumnAsInt(int index) => Convert.ToInt32((this.SelectedItem as System.Collections.IList)[index]);
 
-		public int GetMonthNumber(int index) => DateTime.ParseExact((SelectedItem as System.Collections.IList)[index] as string, "MMM", System.Globalization.CultureInfo.InvariantCulture).Month;
+		public int GetMonthNumber(int index) => DateTime.ParseExact(Months[(SelectedItem as System.Collections.IList)[index] as string], "MMMM", System.Globalization.CultureInfo.CurrentCulture).Month;
 
 	}
 }

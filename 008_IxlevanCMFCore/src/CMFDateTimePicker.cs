@@ -44,21 +44,19 @@ namespace Ixlevan.CMF.Core
             Headers = new ObservableCollection<string>();
             if (Device.RuntimePlatform == Device.Android)
             {
-                Headers.Add("DAY");
                 Headers.Add("MONTH");
+                Headers.Add("DAY");
                 Headers.Add("YEAR");
                 Headers.Add("HOUR");
                 Headers.Add("MINUTE");
-                Headers.Add("FORMAT");
             }
             else
             {
-                Headers.Add("Day");
                 Headers.Add("Month");
+                Headers.Add("Day");
                 Headers.Add("Year");
                 Headers.Add("Hour");
                 Headers.Add("Minute");
-                Headers.Add("Format");
             }
             this.HeaderText = "DATE PICKER";
             this.ColumnHeaderText = Headers;
@@ -115,16 +113,16 @@ namespace Ixlevan.CMF.Core
             Device.BeginInvokeOnMainThread(() =>
             {
 
-                if (Date.Count == 5) // if day or month or year has changed.
+                if (Date.Count == 5) // if month or year has changed.
                 {
                     var changed = false;
                     // With no old value, as on the first selection, nothing is rebuilt.
                     if (e.OldValue != null && e.NewValue != null && e.OldValue is ObservableCollection<Object>
                         && (e.OldValue as ObservableCollection<Object>).Count > 0)
                     {
-                        // Only indexes 1 and 0 of the selection trigger a rebuild. Index 1 is used
-                        // as a Months key and index 0 is parsed as a year.
-                        if (!object.Equals((e.OldValue as IList)[1], (e.NewValue as IList)[1]))
+                        // Only a change at index 0 (month) or 2 (year) triggers a rebuild. Index 0 is
+                        // used as a Months key and index 2 is parsed as a year.
+                        if (!object.Equals((e.OldValue as IList)[2], (e.NewValue as IList)[2]))
                         {
                             changed = true;
                         }
@@ -136,11 +134,10 @@ namespace Ixlevan.CMF.Core
                     if (changed)
                     {
                         ObservableCollection<Object> dtCollection = new ObservableCollection<object>();
-                        // The short key maps back to the full month name, which must parse as
-                        // "MMMM" under the invariant culture, or ParseExact throws
-                        // FormatException.
-                        var Months = DateTime.ParseExact(this.Months[(e.NewValue as IList)[1].ToString()], "MMMM", CultureInfo.InvariantCulture).Month;
-                        var Years = int.Parse((e.NewValue as IList)[0].ToString());
+                        // The short key maps back to the full month name, which is parsed as
+                        // "MMMM" under the current culture it was taken from.
+                        var Months = DateTime.ParseExact(this.Months[(e.NewValue as IList)[0].ToString()], "MMMM", CultureInfo.CurrentCulture).Month;
+                        var Years = int.Parse((e.NewValue as IList)[2].ToString());
                         for (int i = 1; i <= DateTime.DaysInMonth(Years, Months); i++)
                         {
                             dtCollection.Add(i < 10 ? "0" + i.ToString() : i.ToString());
@@ -154,19 +151,19 @@ namespace Ixlevan.CMF.Core
                         }
                         if (dtCollection.Count > 0)
                         {
-                            Date.RemoveAt(2);
-                            Date.Insert(2, dtCollection);
+                            Date.RemoveAt(1);
+                            Date.Insert(1, dtCollection);
                         }
-                        // If the value at index 2 is absent from the rebuilt list, the last entry
+                        // If the value at index 1 is absent from the rebuilt list, the last entry
                         // is selected instead. For example, "31" against a 30-entry list becomes
                         // "30".
-                        if ((Date[2] as IList).Contains(SelectedValues[2]))
+                        if ((Date[1] as IList).Contains(SelectedValues[1]))
                         {
                             SelectedItem = SelectedValues;
                         }                        
                         else
                         {
-                            SelectedValues[2] = (Date[2] as IList)[(Date[2] as IList).Count - 1];
+                            SelectedValues[1] = (Date[1] as IList)[(Date[1] as IList).Count - 1];
                             SelectedItem = SelectedValues;
                         }
                     }
@@ -211,12 +208,8 @@ namespace Ixlevan.CMF.Core
             {
                 if (value.HasValue)
                 {
-                    Date[0] = value.Value.Year;
-                    Date[1] = value.Value.Month;
                     PopulateDays(value.Value.Year, value.Value.Month);
-                    Date[2] = value.Value.Day;
-                    Date[3] = value.Value.Hour;
-                    Date[4] = value.Value.Minute;
+                    SelectedItem = new ObservableCollection<object> { Month[value.Value.Month - 1], Day[value.Value.Day - 1], value.Value.Year.ToString(), Hour[value.Value.Hour], Minute[value.Value.Minute] };
                 }
                 else
                 {
@@ -231,9 +224,9 @@ namespace Ixlevan.CMF.Core
         }
         public int GetMonthNumber(int index)
         {
-            // The month text must be a three-letter abbreviation in the invariant culture, or
-            // ParseExact throws FormatException.
-            return DateTime.ParseExact(((IList)this.SelectedItem)[index] as string, "MMM", CultureInfo.InvariantCulture).Month;
+            // The month text is a Months key, whose full name parses under the current culture it
+            // was taken from.
+            return DateTime.ParseExact(this.Months[((IList)this.SelectedItem)[index] as string], "MMMM", CultureInfo.CurrentCulture).Month;
         }
     }
 }
