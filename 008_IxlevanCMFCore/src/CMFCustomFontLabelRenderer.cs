@@ -45,6 +45,10 @@ namespace Ixlevan.CMF.Core
 
             var label = e.NewElement;
 
+            // With no new element (detach or reuse) there is nothing to draw.
+            if (label == null)
+                return;
+
             // The Typeface out argument selects the private caching overload, not the abstract
             // one.
             if (CheckIfCustomFont(label.FontFamily, label.FontAttributes, out Typeface typeface))
@@ -259,9 +263,7 @@ namespace Ixlevan.CMF.Core
 
             private static void ApplyCustomTypeFace(Paint paint, Typeface typeFace)
             {
-                // A paint with no typeface is left unchanged.
-                if (paint.Typeface != null)
-                    paint.SetTypeface(typeFace);
+                paint.SetTypeface(typeFace);
             }
         }
 
@@ -297,11 +299,13 @@ namespace Ixlevan.CMF.Core
             }
 
             /// <summary>
-            /// Bold maps to 1 and Italic to 2. Every other value, None and Bold|Italic included,
-            /// maps to 3. Slot 0 is never written.
+            /// None maps to 0, Bold to 1 and Italic to 2. Every other value, Bold|Italic included,
+            /// maps to 3.
             /// </summary>
             private static int GetIndex(FontAttributes attributes)
             {
+                if (attributes == FontAttributes.None)
+                    return 0;
                 if (attributes == FontAttributes.Bold)
                     return 1;
                 if (attributes == FontAttributes.Italic)

@@ -15,8 +15,8 @@ namespace Ixlevan.CMF.Core
 
             base.OnElementChanged(e);
 
-            // Without a native control there is nothing to tint.
-            if (Control == null)
+            // Without a native control or a new element there is nothing to tint.
+            if (Control == null || e.NewElement == null)
                 return;
 
             var newColor = e.NewElement.Color;

@@ -15,7 +15,7 @@ namespace Ixlevan.CMF.Core
 
             base.OnElementChanged(e);
 
-            if (Control != null)
+            if (Control != null && e.NewElement != null)
             {
                 // After base.OnElementChanged, Element is the new element.
                 var progressColor = GetProgressColor(Element);
