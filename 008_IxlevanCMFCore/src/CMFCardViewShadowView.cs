@@ -15,7 +15,7 @@ namespace Ixlevan.CMF.Core
 		public CMFCardViewShadowView()
 		{
 			IsClippedToBounds = false;
-			// This binds to the inherited context, which the card sets to itself, so it follows
+			// This binds to its context, which the card sets to itself, so it follows
 			// the card's Elevation.
 			SetBinding(CustomElevationProperty, new Binding("Elevation"));
 		}
