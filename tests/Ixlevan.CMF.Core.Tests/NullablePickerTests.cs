@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Ixlevan.CMF.Core.Controls;
@@ -13,10 +15,15 @@ namespace Ixlevan.CMF.Core.Tests
         private readonly Dialogs dialogs = new Dialogs();
 
         [Fact]
-        public void TypedDateAndTimeSetTheValues()
+        public void TypedDateAndTimeSetTheBoundValuesAndBoundValuesSetTheText()
         {
-            var datePicker = new CMFNullableDatePicker(this.dialogs);
-            var timePicker = new CMFNullableTimePicker(this.dialogs);
+            // Bindings need the started app's main thread (Forms.Init).
+            _ = AndroidDevice.Activity;
+            var model = new Model();
+            var datePicker = new CMFNullableDatePicker(this.dialogs) { BindingContext = model };
+            var timePicker = new CMFNullableTimePicker(this.dialogs) { BindingContext = model };
+            datePicker.SetBinding(CMFNullableDatePicker.NullableDateProperty, nameof(Model.Date));
+            timePicker.SetBinding(CMFNullableTimePicker.NullableTimeProperty, nameof(Model.Time));
             var dates = new List<DateTime?>();
             var times = new List<TimeSpan?>();
             datePicker.DateChanged += (s, e) => dates.Add(e.NewValue);
@@ -25,10 +32,20 @@ namespace Ixlevan.CMF.Core.Tests
             datePicker.MaskedInput.Value = "05/03/2024";
             timePicker.MaskedInput.Value = "09:30";
 
-            Assert.Equal(new DateTime(2024, 3, 5), datePicker.NullableDate);
-            Assert.Equal(new TimeSpan(9, 30, 0), timePicker.NullableTime);
+            Assert.Equal(new DateTime(2024, 3, 5), model.Date);
+            Assert.Equal(new TimeSpan(9, 30, 0), model.Time);
             Assert.Equal(new DateTime?[] { new DateTime(2024, 3, 5) }, dates);
             Assert.Equal(new TimeSpan?[] { new TimeSpan(9, 30, 0) }, times);
+
+            // The view model changes on the app's main thread, where bindings apply at once.
+            Device.InvokeOnMainThreadAsync(() =>
+            {
+                model.Date = new DateTime(2024, 12, 25);
+                model.Time = new TimeSpan(14, 7, 0);
+            }).Wait();
+
+            Assert.Equal("25/12/2024", datePicker.MaskedInput.Value);
+            Assert.Equal("14:07", timePicker.MaskedInput.Value);
         }
 
         [Theory]
@@ -81,6 +98,35 @@ namespace Ixlevan.CMF.Core.Tests
 
             Assert.Equal(DateTime.Today, this.dialogs.DateConfig.SelectedDate);
             Assert.InRange(this.dialogs.TimeConfig.SelectedTime.Value, before, DateTime.Now.TimeOfDay);
+        }
+
+        /// <summary>
+        /// A page's view model with a date and a time.
+        /// </summary>
+        private sealed class Model : INotifyPropertyChanged
+        {
+            private DateTime? date;
+            private TimeSpan? time;
+
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            public DateTime? Date
+            {
+                get => this.date;
+                set => this.Set(ref this.date, value);
+            }
+
+            public TimeSpan? Time
+            {
+                get => this.time;
+                set => this.Set(ref this.time, value);
+            }
+
+            private void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
+            {
+                field = value;
+                this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+            }
         }
 
         /// <summary>

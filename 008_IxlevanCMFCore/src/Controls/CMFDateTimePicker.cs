@@ -59,7 +59,8 @@ namespace Ixlevan.CMF.Core.Controls
             propertyName: nameof(NullableTime),
             returnType: typeof(TimeSpan?),
             declaringType: typeof(CMFNullableTimePicker),
-            defaultBindingMode: BindingMode.TwoWay);
+            defaultBindingMode: BindingMode.TwoWay,
+            propertyChanged: (bindable, oldValue, newValue) => ((CMFNullableTimePicker)bindable).UpdateTime());
 
         public CultureInfo Culture
         {
@@ -86,16 +87,13 @@ namespace Ixlevan.CMF.Core.Controls
         }
 
         /// <summary>
-        /// Setting this property also rewrites the masked text from the new value.
+        /// Every change, through this setter or a binding, also rewrites the masked text from the
+        /// new value.
         /// </summary>
         public TimeSpan? NullableTime
         {
             get { return (TimeSpan?)GetValue(NullableTimeProperty); }
-            set
-            {
-                SetValue(NullableTimeProperty, value);
-                UpdateTime();
-            }
+            set { SetValue(NullableTimeProperty, value); }
         }
 
 

@@ -23,7 +23,7 @@ namespace Ixlevan.CMF.Core.Controls
     public static readonly BindableProperty InputMaskProperty = BindableProperty.Create("InputMask", typeof(string), typeof(CMFNullableDatePicker), "00/00/0000", BindingMode.OneWay);
     public static readonly BindableProperty PromptCharProperty = BindableProperty.Create("PromptChar", typeof(char), typeof(CMFNullableDatePicker), '_', BindingMode.OneWay);
 
-    public static readonly BindableProperty NullableDateProperty = BindableProperty.Create("NullableDate", typeof(DateTime?), typeof(CMFNullableDatePicker), null, BindingMode.TwoWay);
+    public static readonly BindableProperty NullableDateProperty = BindableProperty.Create("NullableDate", typeof(DateTime?), typeof(CMFNullableDatePicker), null, BindingMode.TwoWay, propertyChanged: (bindable, oldValue, newValue) => ((CMFNullableDatePicker)bindable).UpdateDate());
 
     private readonly IUserDialogs userDialogs;
 
@@ -54,13 +54,8 @@ namespace Ixlevan.CMF.Core.Controls
     public DateTime? NullableDate
     {
       get { return (DateTime?)GetValue(NullableDateProperty); }
-      // The setter also rewrites the masked text. Bindings that call SetValue directly skip that,
-      // so the text may not follow.
-      set
-      {
-        SetValue(NullableDateProperty, value);
-        UpdateDate();
-      }
+      // Every change, through this setter or a binding, also rewrites the masked text.
+      set { SetValue(NullableDateProperty, value); }
     }
 
     public Syncfusion.XForms.MaskedEdit.SfMaskedEdit MaskedInput { get; }
