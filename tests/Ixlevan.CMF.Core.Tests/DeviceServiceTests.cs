@@ -108,6 +108,10 @@ namespace Ixlevan.CMF.Core.Tests
 
             request.ReleaseDisplay();
             Assert.False(Window.Attributes.Flags.HasFlag(WindowManagerFlags.KeepScreenOn));
+
+            request.ActivateDisplay();
+            Assert.True(Window.Attributes.Flags.HasFlag(WindowManagerFlags.KeepScreenOn));
+            request.ReleaseDisplay();
         }
 
         [Fact]

@@ -12,14 +12,14 @@ namespace Ixlevan.CMF.Core.Platforms.Android
         {
             try
             {
-                // The window is captured and flagged only on the first call. Later calls reuse
-                // that cached window.
+                // The window is captured only on the first call. Later calls reuse that cached
+                // window and flag it again, as ReleaseDisplay clears the flag.
                 if (this.displayRequest == null)
                 {
                     this.displayRequest = Xamarin.Essentials.Platform.CurrentActivity?.Window;
-                    this.displayRequest.AddFlags(WindowManagerFlags.KeepScreenOn);
                 }
 
+                this.displayRequest.AddFlags(WindowManagerFlags.KeepScreenOn);
                 this.displayRequest.MakeActive();
             }
             catch (Exception ex)
