@@ -119,6 +119,11 @@ namespace Ixlevan.CMF.Core
                 notificationIntent.PutExtra(NotificationTitle, title);
                 notificationIntent.PutExtra(NotificationMessage, message);
                 notificationIntent.PutExtra(NotificationIdentifierText, id);
+                // The icons and defaults go along, so that AlarmHandler can build a manager from
+                // them when the app process was restarted and no shared manager exists.
+                notificationIntent.PutExtra(NotificationSmallIconResourceText, NotificationSmallIconResource);
+                notificationIntent.PutExtra(NotificationLargeIconResourceText, NotificationLargeIconResource);
+                notificationIntent.PutExtra(NotificationDefaultText, NotificationDefault);
 
                 // The id is the request code, so scheduling again with the same id replaces the
                 // earlier alarm instead of adding one.
@@ -201,11 +206,17 @@ namespace Ixlevan.CMF.Core
         {
             try
             {
-                Intent intent = new Intent();
+                // Like the buttons' intents, the body's names the activity and carries the extras
+                // that GetNotificationEventArgs reads; without an activity type a tap opens nothing.
+                Intent intent = NotificationPendingIntentActionType != null ? new Intent(Application.Context, NotificationPendingIntentActionType) : new Intent();
+                intent.PutExtra(NotificationIdentifierText, id);
+                intent.PutExtra(NotificationText, "CMF");
                 intent.PutExtra(NotificationTitle, title);
                 intent.PutExtra(NotificationMessage, message);
 
-                var pendingIntent = PendingIntent.GetActivity(Application.Context, id, intent, PendingIntentFlags.UpdateCurrent);
+                // The body's request code is id * 100 and the buttons' follow it, as their intents
+                // name the same activity and would otherwise share one pending intent.
+                var pendingIntent = PendingIntent.GetActivity(Application.Context, id * 100, intent, PendingIntentFlags.UpdateCurrent);
 
                 var builder = new NotificationCompat.Builder(Application.Context, channelId)
                   .SetContentIntent(pendingIntent)
@@ -225,7 +236,7 @@ namespace Ixlevan.CMF.Core
                     builder = builder.SetSmallIcon(NotificationSmallIconResource);
                 }
 
-                int actionId = 0;
+                int actionId = 1;
                 if (notificationButtons != null)
                 {
                     foreach (NotificationButton button in notificationButtons)
@@ -239,7 +250,8 @@ namespace Ixlevan.CMF.Core
                                .PutExtra(NotificationAction, button.Label)
                                .PutExtra(NotificationData, button.Data);
 
-                        var actionPendingIntent = PendingIntent.GetActivity(Application.Context, id * 100 + actionId, actionIntent, PendingIntentFlags.Immutable);
+                        // UpdateCurrent gives a notification posted again with its id the new extras.
+                        var actionPendingIntent = PendingIntent.GetActivity(Application.Context, id * 100 + actionId, actionIntent, PendingIntentFlags.Immutable | PendingIntentFlags.UpdateCurrent);
 
                         builder = builder.AddAction(0, button.Label, actionPendingIntent);
                         actionId++;

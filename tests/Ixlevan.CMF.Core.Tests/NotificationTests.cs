@@ -3,19 +3,54 @@ using System.Linq;
 using System.Threading;
 using Android.App;
 using Android.Content;
+using Ixlevan.CMF.Core.Platforms.Android;
 using Xunit;
 
 namespace Ixlevan.CMF.Core.Tests
 {
+    [TestCaseOrderer("Ixlevan.CMF.Core.Tests.ByNameOrderer", "Ixlevan.CMF.Core.Tests")]
     public class NotificationTests
     {
-        private static readonly AndroidNotificationManager Manager = new AndroidNotificationManager(7, 3, 9, typeof(Activity));
+        private static AndroidNotificationManager manager;
+
+        /// <summary>
+        /// The app's manager, made by the first test that uses it, after the alarm of a restarted
+        /// app (the first test by name) met no manager.
+        /// </summary>
+        private static AndroidNotificationManager Manager => manager ??= new AndroidNotificationManager(7, 3, 9, typeof(Activity));
 
         private static NotificationManager Device => AndroidDevice.Service<NotificationManager>(Context.NotificationService);
 
         private static AlarmManager Alarms => AndroidDevice.Service<AlarmManager>(Context.AlarmService);
 
         private static Notification Posted(int id) => Device.GetActiveNotifications().FirstOrDefault(n => n.Id == id)?.Notification;
+
+        /// <summary>
+        /// Taps the notification's body or button and reads the intent the app's activity is
+        /// started with.
+        /// </summary>
+        private static NotificationEventArgs Tapped(PendingIntent intent)
+        {
+            intent.Send();
+            return AndroidNotificationManager.GetNotificationEventArgs(Application.Context.PackageManager.StartedIntents.Last());
+        }
+
+        [Fact]
+        public void AnAlarmAfterTheAppRestartedShowsTheNotification()
+        {
+            Assert.Null(AndroidNotificationManager.Instance);
+            var intent = new Intent(Application.Context, typeof(AlarmHandler))
+                .PutExtra(AndroidNotificationManager.NotificationTitle, "Restarted")
+                .PutExtra(AndroidNotificationManager.NotificationIdentifierText, 6)
+                .PutExtra(AndroidNotificationManager.NotificationSmallIconResourceText, 7)
+                .PutExtra(AndroidNotificationManager.NotificationLargeIconResourceText, 9)
+                .PutExtra(AndroidNotificationManager.NotificationDefaultText, 3);
+
+            PendingIntent.GetBroadcast(Application.Context, 6, intent, PendingIntentFlags.CancelCurrent).Send();
+
+            Assert.Equal("Restarted", Posted(6).Extras.GetString(Notification.ExtraTitle));
+            Assert.Equal((3, 7, 9), (Posted(6).Defaults, Posted(6).Icon, Posted(6).LargeIcon.ResourceId));
+        }
 
         [Fact]
         public void SendingWithoutATimePostsTheNotificationWithItsActions()
@@ -31,11 +66,14 @@ namespace Ixlevan.CMF.Core.Tests
             Assert.Equal("Message", notification.Extras.GetString(Notification.ExtraText));
             Assert.Equal((3, 7, 9), (notification.Defaults, notification.Icon, notification.LargeIcon.ResourceId));
             Assert.Equal(new[] { "Yes", "No" }, notification.Actions.Select(a => a.Title));
+            Manager.SendNotification(12, "Second", "Other", null, new[] { new NotificationButton { Label = "Yes", Data = "e0" } });
             Manager.SendNotification(12, "Second", "Other", null, new[] { new NotificationButton { Label = "Yes", Data = "e1" } });
-            Posted(12).Actions[0].ActionIntent.Send();
-            var tapped = AndroidNotificationManager.GetNotificationEventArgs(Application.Context.PackageManager.StartedIntents.Last());
+            var tapped = Tapped(Posted(12).Actions[0].ActionIntent);
             Assert.Equal((12, "Second", "Other", "Yes", "e1"), (tapped.Id, tapped.Title, tapped.Message, tapped.Action, tapped.Data));
-            Assert.Null(AndroidNotificationManager.GetNotificationEventArgs(notification.ContentIntent.Intent));
+            tapped = Tapped(notification.Actions[0].ActionIntent);
+            Assert.Equal((1, "Yes", "d1"), (tapped.Id, tapped.Action, tapped.Data));
+            tapped = Tapped(notification.ContentIntent);
+            Assert.Equal((1, "Title", "Message", null), (tapped.Id, tapped.Title, tapped.Message, tapped.Action));
             Assert.Null(AndroidNotificationManager.GetNotificationEventArgs(null));
         }
 
@@ -45,7 +83,8 @@ namespace Ixlevan.CMF.Core.Tests
             Manager.SendNotification(2, "Later", "Soon", DateTime.Now.AddSeconds(1));
 
             Assert.Null(Posted(2));
-            Assert.Single(Alarms.Scheduled, p => p.Intent.GetIntExtra(AndroidNotificationManager.NotificationIdentifierText, 0) == 2);
+            Assert.Single(Alarms.Scheduled, p => p.Intent.GetIntExtra(AndroidNotificationManager.NotificationIdentifierText, 0) == 2
+                && p.Intent.GetIntExtra(AndroidNotificationManager.NotificationSmallIconResourceText, 0) == 7);
             for (int i = 0; i < 100 && Posted(2) == null; i++)
             {
                 Thread.Sleep(50);
