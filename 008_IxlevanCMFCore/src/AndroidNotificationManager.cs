@@ -28,7 +28,7 @@ namespace Ixlevan.CMF.Core
         public const string NotificationIdentifierText = "NotificationIdentifier";
         public const string NotificationDefaultText = "NotificationDefault";
         public const string NotificationText = "Notification";
-        protected readonly ILogger logger;
+        protected readonly ILogger logger = Log.Logger;
 
         bool channelInitialized = false;
         internal int NotificationSmallIconResource;
@@ -176,9 +176,8 @@ namespace Ixlevan.CMF.Core
                 // turns on vibration for the channel.
                 if ((NotificationDefault & 2) != 0)
                 {
-                    // A one-entry pattern starts with the off delay, so this waits one second and
-                    // then does not vibrate.
-                    channel.SetVibrationPattern(new long[] { 1000 });
+                    // The pattern starts with the off delay, so this vibrates at once for one second.
+                    channel.SetVibrationPattern(new long[] { 0, 1000 });
                     channel.EnableVibration(true);
                 }
 

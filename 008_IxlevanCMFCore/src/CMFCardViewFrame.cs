@@ -23,9 +23,9 @@ namespace Ixlevan.CMF.Core
 			BorderColor = Color.Default;
 			// UWP puts a shadow view and an AbsoluteLayout around the templated host, which adds
 			// one parent level before the card.
-			SetBinding(CustomElevationProperty, new TemplateBinding("Parent.Elevation"));
-
 			string parent = Device.RuntimePlatform == Device.UWP ? "Parent.Parent" : "Parent";
+
+			SetBinding(CustomElevationProperty, new TemplateBinding(parent + ".Elevation"));
 
 			var pressOverlay = new ContentPresenter { BackgroundColor = Color.White, IsClippedToBounds = false };
 

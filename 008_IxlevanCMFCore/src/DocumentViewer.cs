@@ -51,7 +51,7 @@ namespace Ixlevan.CMF.Core
                 }
 
                 intent.SetFlags(ActivityFlags.ClearWhenTaskReset | ActivityFlags.NewTask);
-                intent.SetFlags(ActivityFlags.GrantReadUriPermission);
+                intent.SetFlags(intent.Flags | ActivityFlags.GrantReadUriPermission);
 
                 Platform.CurrentActivity.StartActivity(intent);
             }
