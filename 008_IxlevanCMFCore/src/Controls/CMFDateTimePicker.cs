@@ -93,7 +93,11 @@ namespace Ixlevan.CMF.Core.Controls
         public TimeSpan? NullableTime
         {
             get { return (TimeSpan?)GetValue(NullableTimeProperty); }
-            set { SetValue(NullableTimeProperty, value); }
+            set
+            {
+                SetValue(NullableTimeProperty, value);
+                UpdateTime();
+            }
         }
 
 

@@ -54,8 +54,12 @@ namespace Ixlevan.CMF.Core.Controls
     public DateTime? NullableDate
     {
       get { return (DateTime?)GetValue(NullableDateProperty); }
-      // Every change, through this setter or a binding, also rewrites the masked text.
-      set { SetValue(NullableDateProperty, value); }
+      // The setter rewrites the masked text, and so does every change through a binding.
+      set
+      {
+        SetValue(NullableDateProperty, value);
+        UpdateDate();
+      }
     }
 
     public Syncfusion.XForms.MaskedEdit.SfMaskedEdit MaskedInput { get; }
