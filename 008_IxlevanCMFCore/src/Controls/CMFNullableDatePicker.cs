@@ -23,7 +23,7 @@ namespace Ixlevan.CMF.Core.Controls
     public static readonly BindableProperty InputMaskProperty = BindableProperty.Create("InputMask", typeof(string), typeof(CMFNullableDatePicker), "00/00/0000", BindingMode.OneWay);
     public static readonly BindableProperty PromptCharProperty = BindableProperty.Create("PromptChar", typeof(char), typeof(CMFNullableDatePicker), '_', BindingMode.OneWay);
 
-    public static readonly BindableProperty NullableDateProperty = BindableProperty.Create("NullableDate", typeof(DateTime?), typeof(CMFNullableDatePicker), null, BindingMode.TwoWay);
+    public static readonly BindableProperty NullableDateProperty = BindableProperty.Create("NullableDate", typeof(DateTime?), typeof(CMFNullableDatePicker), null, BindingMode.TwoWay, propertyChanged: (bindable, oldValue, newValue) => ((CMFNullableDatePicker)bindable).UpdateDate());
 
     private readonly IUserDialogs userDialogs;
 
@@ -54,8 +54,7 @@ namespace Ixlevan.CMF.Core.Controls
     public DateTime? NullableDate
     {
       get { return (DateTime?)GetValue(NullableDateProperty); }
-      // The setter also rewrites the masked text. Bindings that call SetValue directly skip that,
-      // so the text may not follow.
+      // The setter rewrites the masked text, and so does every change through a binding.
       set
       {
         SetValue(NullableDateProperty, value);
