@@ -40,12 +40,15 @@ namespace Ixlevan.CMF.Locale.Tests
 
             Assert.Equal("en-GB.json", AppLocale.enGB.GetResourceName(new LocaleServiceConfiguration()));
             Assert.Equal("en.json", AppLocale.enGB.GetResourceName(new LocaleServiceConfiguration { LanguageOnly = true }));
+            Assert.Equal("iv.json", AppLocale.FromCultureInfo(CultureInfo.InvariantCulture).GetResourceName(new LocaleServiceConfiguration()));
         }
 
         [Fact]
         public void TheDefaultLocaleIsTheUICultureThenThePreferredThenTheFirst()
         {
-            var locales = new[] { AppLocale.esES, AppLocale.frFR, AppLocale.enGB };
+            var unnamed = (AppLocale)AppLocale.itIT;
+            unnamed.LocaleName = null;
+            var locales = new[] { AppLocale.esES, unnamed, AppLocale.frFR, AppLocale.enGB };
             var culture = CultureInfo.CurrentUICulture;
             try
             {

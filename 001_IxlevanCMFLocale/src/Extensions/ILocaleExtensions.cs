@@ -21,8 +21,8 @@ namespace Ixlevan.CMF.Locale.Extensions
             }
 
             // This uses ordinal, case-sensitive equality, so "en" and "EN" fall through and
-            // LocaleName is returned.
-            if (locale.LanguageName == locale.LocaleName)
+            // LocaleName is returned, unless LocaleName is empty.
+            if (locale.LanguageName == locale.LocaleName || string.IsNullOrEmpty(locale.LocaleName))
             {
                 return locale.LanguageName;
             }
@@ -36,14 +36,14 @@ namespace Ixlevan.CMF.Locale.Extensions
             // item. An empty sequence returns null.
             var currentAssemblyLanguage = CultureInfo.CurrentUICulture.Name;
             var currentLocale = locales.FirstOrDefault(l =>
-                l.LocaleName.Equals(currentAssemblyLanguage, StringComparison.OrdinalIgnoreCase));
+                string.Equals(l.LocaleName, currentAssemblyLanguage, StringComparison.OrdinalIgnoreCase));
 
             if (currentLocale != null)
             {
                 return currentLocale;
             }
 
-            var preferredLocale = locales.FirstOrDefault(l => l.LocaleName.Equals(preferredLocaleName, StringComparison.OrdinalIgnoreCase));
+            var preferredLocale = locales.FirstOrDefault(l => string.Equals(l.LocaleName, preferredLocaleName, StringComparison.OrdinalIgnoreCase));
 
             if (preferredLocale != null)
             {
