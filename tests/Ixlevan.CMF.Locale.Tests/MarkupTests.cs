@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Ixlevan.CMF.Locale.Markup;
 using Ixlevan.CMF.Locale.Models;
@@ -18,7 +19,7 @@ namespace Ixlevan.CMF.Locale.Tests
             await LocaleService.Instance.InitializeAsync(AppStart.Configuration());
             await refreshed;
 
-            var text = (LocaleBindingSource)((Binding)new Translation { Key = "Welcome" }.ProvideValue(null)).Source;
+            var text = Provided("Welcome");
             var accessibility = (LocaleBindingSource)((Binding)new AccessibilityTranslation { Key = "Settings" }.ProvideValue(null)).Source;
             var formatted = (LocaleBindingSource)((Binding)new FormattedTranslation { Key = "Greeting", Parameters = "Ada" }.ProvideValue(null)).Source;
             Assert.Equal("Welcome", text.Text);
@@ -27,6 +28,12 @@ namespace Ixlevan.CMF.Locale.Tests
 
             var notified = new List<string>();
             text.PropertyChanged += (sender, args) => notified.Add(args.PropertyName);
+            // An extension whose binding is gone is let go; one whose binding is in use still follows,
+            // though nothing holds the extension itself, as after XAML.
+            var dropped = Dropped();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.False(dropped.IsAlive);
             Assert.True(await LocaleService.Instance.LoadLocaleAsync(AppLocale.frFR));
             Assert.Equal(new[] { nameof(LocaleBindingSource.Text) }, notified);
             Assert.Equal("Bienvenue", text.Text);
@@ -40,6 +47,17 @@ namespace Ixlevan.CMF.Locale.Tests
             Assert.Null(new Translation().ProvideValue(null));
             Assert.Throws<InvalidOperationException>(() => new FormattedTranslation().ProvideValue(null));
             Assert.Throws<InvalidOperationException>(() => new FormattedTranslation { Key = "Greeting" }.ProvideValue(null));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static LocaleBindingSource Provided(string key) => (LocaleBindingSource)((Binding)new Translation { Key = key }.ProvideValue(null)).Source;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference Dropped()
+        {
+            var extension = new Translation { Key = "Welcome" };
+            extension.ProvideValue(null);
+            return new WeakReference(extension);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Ardalis.GuardClauses;
@@ -13,12 +14,30 @@ namespace Ixlevan.CMF.Locale.Markup
     public abstract class BaseLocaleServiceExtension : IMarkupExtension<BindingBase>
     {
         protected readonly ITranslationService translationService;
+        private static readonly ConditionalWeakTable<LocaleBindingSource, BaseLocaleServiceExtension> extensionsOfSources = new ConditionalWeakTable<LocaleBindingSource, BaseLocaleServiceExtension>();
+        private readonly EventHandler<LocaleChangedEventArgs> localeChangedHandler;
+        private LocaleBindingSource bindingSource;
 
         public abstract bool UseAccessibilityKey { get; }
 
         public abstract BindingBase ProvideValue(IServiceProvider serviceProvider);
 
-        internal virtual LocaleBindingSource BindingSource { get; set; }
+        /// <summary>
+        /// The source keeps the extension that set it alive, so the extension refreshes it for as
+        /// long as a binding uses the source, though XAML drops the extension itself.
+        /// </summary>
+        internal virtual LocaleBindingSource BindingSource
+        {
+            get => this.bindingSource;
+            set
+            {
+                this.bindingSource = value;
+                if (value != null)
+                {
+                    extensionsOfSources.AddOrUpdate(value, this);
+                }
+            }
+        }
 
         public string Key { get; set; }
 
@@ -26,13 +45,23 @@ namespace Ixlevan.CMF.Locale.Markup
         {
             this.translationService = Guard.Against.Null(translationService, nameof(translationService)); 
 
-            // Subscribing here lets every extension refresh its text when the locale changes.
-            this.translationService.LocaleChanged += OnLocaleChanged;
+            // Subscribing here lets every extension refresh its text when the locale changes. The
+            // service holds the extension only weakly, so one no longer used can be collected and
+            // its finalizer unsubscribes.
+            var extension = new WeakReference<BaseLocaleServiceExtension>(this);
+            this.localeChangedHandler = (sender, e) =>
+            {
+                if (extension.TryGetTarget(out var target))
+                {
+                    target.OnLocaleChanged(sender, e);
+                }
+            };
+            this.translationService.LocaleChanged += this.localeChangedHandler;
         }
 
         ~BaseLocaleServiceExtension()
         {
-            this.translationService.LocaleChanged -= OnLocaleChanged;
+            this.translationService.LocaleChanged -= this.localeChangedHandler;
         }
 
         private void OnLocaleChanged(object sender, LocaleChangedEventArgs e)
