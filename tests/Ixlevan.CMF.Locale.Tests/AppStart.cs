@@ -65,25 +65,36 @@ namespace Ixlevan.CMF.Locale.Tests
     }
 
     /// <summary>
-    /// A translation provider that serves the tables it is given and counts the calls.
+    /// A translation provider that serves the tables it is given and counts the calls; given a
+    /// hold, it answers for en-GB only once the hold is done.
     /// </summary>
     internal sealed class TableProvider : ITranslationResourceProvider
     {
         private readonly Dictionary<string, string> table;
+        private readonly Task hold;
 
-        public TableProvider(Dictionary<string, string> table) => this.table = table;
+        public TableProvider(Dictionary<string, string> table, Task hold = null)
+        {
+            this.table = table;
+            this.hold = hold;
+        }
 
         public int Calls { get; private set; }
 
-        public Task<ILocalisedTranslations> GetTranslationsForLocale(ILocale locale)
+        public async Task<ILocalisedTranslations> GetTranslationsForLocale(ILocale locale)
         {
             this.Calls++;
+            if (this.hold != null && locale.LocaleName == "en-GB")
+            {
+                await this.hold;
+            }
+
             if (this.table == null)
             {
                 throw new InvalidOperationException("provider is down");
             }
 
-            return Task.FromResult<ILocalisedTranslations>(new LocalisedTranslations(locale, new Dictionary<string, string>(this.table)));
+            return new LocalisedTranslations(locale, new Dictionary<string, string>(this.table));
         }
     }
 }

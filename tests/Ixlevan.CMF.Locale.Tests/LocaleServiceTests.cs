@@ -54,6 +54,8 @@ namespace Ixlevan.CMF.Locale.Tests
             Assert.Equal("en-GB", args.OldValue.LocaleName);
             Assert.Equal("fr-FR", args.NewValue.LocaleName);
             Assert.Equal("Bienvenue", translation.Translate("Welcome"));
+            // Missing in fr-FR, so taken from the default locale's texts.
+            Assert.Equal("Settings", translation.Translate("Settings"));
 
             Assert.False(await start.LocaleService.LoadLocaleAsync(AppLocale.itIT));
             Assert.Equal("Bienvenue", translation.Translate("Welcome"));
@@ -64,10 +66,12 @@ namespace Ixlevan.CMF.Locale.Tests
         {
             var appData = AppStart.NewAppData();
             var start = new AppStart(appData);
-            start.RegisterLocaleService(new TableProvider(PreferredTable));
+            var refreshHold = new TaskCompletionSource();
+            start.RegisterLocaleService(new TableProvider(PreferredTable, refreshHold.Task));
             var refreshed = AppStart.NextLocaleChange(start.TranslationService);
             await start.LocaleService.InitializeAsync(AppStart.Configuration());
             Assert.Equal("Welcome", start.TranslationService.Translate("Welcome"));
+            refreshHold.SetResult();
             await refreshed;
             Assert.Equal("Welcome from the provider", start.TranslationService.Translate("Welcome"));
             Assert.Contains("Welcome from the provider", File.ReadAllText(Path.Combine(appData, "Locales", "en-GB.json")));
@@ -90,6 +94,23 @@ namespace Ixlevan.CMF.Locale.Tests
             Assert.Equal("Welcome from the provider", outOfDate.TranslationService.Translate("Welcome"));
             await refreshed;
             Assert.Equal(1, provider.Calls);
+        }
+
+        [Fact]
+        public async Task ASwitchWhileTheStartRefreshRunsIsNotUndone()
+        {
+            var start = new AppStart(AppStart.NewAppData());
+            var refreshHold = new TaskCompletionSource();
+            start.RegisterLocaleService(new TableProvider(PreferredTable, refreshHold.Task));
+            await start.LocaleService.InitializeAsync(AppStart.Configuration());
+            Assert.True(await start.LocaleService.LoadLocaleAsync(AppLocale.frFR));
+
+            // The refresh of en-GB that the start began ends only now, after the switch.
+            var changes = new List<string>();
+            start.TranslationService.LocaleChanged += (sender, args) => changes.Add(args.NewValue.LocaleName);
+            refreshHold.SetResult();
+            await Task.Delay(200);
+            Assert.Empty(changes);
         }
 
         [Fact]
@@ -125,12 +146,20 @@ namespace Ixlevan.CMF.Locale.Tests
         public async Task TheTwoProviderRegistrationSetsTheFallback()
         {
             var start = new AppStart(AppStart.NewAppData());
-            start.RegisterLocaleService(new TableProvider(PreferredTable), new TableProvider(new Dictionary<string, string> { ["Welcome"] = "Custom welcome" }));
+            var refreshHold = new TaskCompletionSource();
+            start.RegisterLocaleService(new TableProvider(PreferredTable, refreshHold.Task), new TableProvider(new Dictionary<string, string> { ["Welcome"] = "Custom welcome" }));
             var refreshed = AppStart.NextLocaleChange(start.TranslationService);
             await start.LocaleService.InitializeAsync(AppStart.Configuration());
 
             Assert.Equal("Custom welcome", start.TranslationService.Translate("Welcome"));
+            refreshHold.SetResult();
             await refreshed;
+            Assert.Equal("Welcome from the provider", start.TranslationService.Translate("Welcome"));
+
+            // A locale with a language name only.
+            var languageOnly = (AppLocale)AppLocale.frFR;
+            languageOnly.LocaleName = null;
+            Assert.True(await start.LocaleService.LoadLocaleAsync(languageOnly));
             Assert.Equal("Welcome from the provider", start.TranslationService.Translate("Welcome"));
         }
     }

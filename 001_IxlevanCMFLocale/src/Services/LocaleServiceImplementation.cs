@@ -47,20 +47,20 @@ namespace Ixlevan.CMF.Locale.Services
         }
 
 		/// <summary>
-		/// Does nothing when the preferred source returns nothing, so the translations already
-		/// shown stay in place.
+		/// Does nothing when the preferred source returns nothing, or when another locale was
+		/// selected meanwhile, so the translations already shown stay in place.
 		/// </summary>
 		private async Task LoadPreferredTranslations(ILocale locale)
 		{
 			var localisedTranslations = await translationResourceManager.GetTranslationsForLocale(locale);
 
-			if (localisedTranslations is null)
+			// Reads the locale before the update so the change event carries the previous value.
+			var selectedLocale = selectedLocaleService.SelectedLocale;
+
+			if (localisedTranslations is null || selectedLocale != locale)
 			{
 				return;
 			}
-
-			// Reads the locale before the update so the change event carries the previous value.
-			var selectedLocale = selectedLocaleService.SelectedLocale;
 			
 			translationResourceUpdater.UpdateTranslations(localisedTranslations);
 

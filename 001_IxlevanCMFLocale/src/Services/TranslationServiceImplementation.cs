@@ -35,15 +35,17 @@ namespace Ixlevan.CMF.Locale.Services
                 var currentLocale = selectedLocaleService.SelectedLocale;
                 // Locale names match case-insensitively, so "en-gb" finds a table stored as
                 // "en-GB"; no selected locale or no loaded table yields null.
-                return localeDetails?.FirstOrDefault(l => l.Locale.LocaleName.Equals(currentLocale?.LocaleName, StringComparison.OrdinalIgnoreCase));
+                return localeDetails?.FirstOrDefault(l => string.Equals(l.Locale.LocaleName, currentLocale?.LocaleName, StringComparison.OrdinalIgnoreCase));
             }
         }
         private ILocalisedTranslations fallbackLocalDetail
         {
             get
             {
-                var currentLocale = selectedLocaleService.SelectedLocale;
-                return localeDetails?.FirstOrDefault(l => l.Locale.LocaleName.Equals(currentLocale?.LocaleName, StringComparison.OrdinalIgnoreCase));
+                // The configured default locale's table, loaded by InitializeAsync and kept when
+                // another locale is selected.
+                var fallbackLocale = configuration.DefaultLocale;
+                return localeDetails?.FirstOrDefault(l => string.Equals(l.Locale.LocaleName, fallbackLocale?.LocaleName, StringComparison.OrdinalIgnoreCase));
             }
         }
 
@@ -189,7 +191,7 @@ namespace Ixlevan.CMF.Locale.Services
         /// </summary>
         public void UpdateTranslations(ILocalisedTranslations translations)
         {
-            var existingTranslations = localeDetails.FirstOrDefault(l => l.Locale.LocaleName.Equals(translations.Locale.LocaleName, StringComparison.OrdinalIgnoreCase));
+            var existingTranslations = localeDetails.FirstOrDefault(l => string.Equals(l.Locale.LocaleName, translations.Locale.LocaleName, StringComparison.OrdinalIgnoreCase));
             if (existingTranslations != null)
             {
                 localeLogger.WriteInformation($"Updating translations for locale: {translations.Locale.PreferredName()}");
