@@ -16,7 +16,7 @@ namespace Ixlevan.CMF.Core.Security
 
         private byte[] ConvertStringToByte(string text)
         {
-            return System.Text.Encoding.UTF8.GetBytes(text);
+            return Encoding.UTF8.GetBytes(text);
         }
 
         public string GenerateSHA256(string input)
