@@ -50,9 +50,7 @@ namespace Ixlevan.CMF.Core.Logging {
         public static LoggerConfiguration LogBuilder() {
             // Returned with no minimum level set, Serilog's default of Information applies until a
             // Level method is called.
-            var configuration = new LoggerConfiguration();
-
-            return configuration;
+            return new LoggerConfiguration();
         }
 
         /// <summary>
