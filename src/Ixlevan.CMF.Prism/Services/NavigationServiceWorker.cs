@@ -20,11 +20,11 @@ namespace Ixlevan.CMF.Prism.Services
 		/// <para>The instance is created on demand, the first time this property is accessed, with the instance persisting for the
 		/// remainder of the application lifecycle.</para>
 		/// </remarks>
-		public static INavigationServiceWorker Instance => customInstance ?? mainThread.Value;
+		public static INavigationServiceWorker Instance => customInstance ?? navigationServiceWorker.Value;
 		/// <summary>
 		/// Lazy initialization of the INavigationServiceWorker instance.
 		/// </summary>
-		static readonly Lazy<INavigationServiceWorker> mainThread = new Lazy<INavigationServiceWorker>(NavigationServiceWorkerFactory, System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
+		static readonly Lazy<INavigationServiceWorker> navigationServiceWorker = new Lazy<INavigationServiceWorker>(NavigationServiceWorkerFactory, System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
 		/// <summary>
 		/// When set, this overrides the lazily built worker; the lazy instance is still built if
 		/// read after the override is cleared.
@@ -49,8 +49,8 @@ namespace Ixlevan.CMF.Prism.Services
 			var navigationFailedHandlerResolver = new NavigationFailedHandlerResolver();
 			// The reporter is captured at creation; a reporter registered in the container later
 			// is not seen by this worker.
-			var navigationReporterResolver = IPrismErrorReporterResolver.Resolve();
-			var navigationFallbackService = new NavigationFallbackService(mainThread, navigationReporterResolver, navigationFailedHandlerResolver);
+			var navigationErrorReporter = IPrismErrorReporterResolver.Resolve();
+			var navigationFallbackService = new NavigationFallbackService(mainThread, navigationErrorReporter, navigationFailedHandlerResolver);
 			// Because the Lazy uses ExecutionAndPublication, this factory runs at most once even
 			// if several threads navigate at the same moment.
 			return new NavigationServiceWorkerImplementation(mainThread, navigationFallbackService);
