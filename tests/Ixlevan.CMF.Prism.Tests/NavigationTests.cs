@@ -30,7 +30,7 @@ namespace Ixlevan.CMF.Prism.Tests
 
         public NavigationTests()
         {
-            IPrismErrorReporterResolver.SetInstance(Reporter);
+            PrismErrorReporterResolver.SetInstance(Reporter);
             this.app = TestApp.Start();
             _ = NavigationServiceWorker.Instance;
             this.navigation = this.app.Container.Resolve<INavigationService>();
@@ -153,12 +153,12 @@ namespace Ixlevan.CMF.Prism.Tests
         [Fact]
         public void ErrorReporter_IsTheContainersElseTheConsoleOne()
         {
-            IPrismErrorReporterResolver.SetInstance(null);
-            Assert.IsType<ConsoleErrorReporter>(IPrismErrorReporterResolver.Resolve());
+            PrismErrorReporterResolver.SetInstance(null);
+            Assert.IsType<ConsoleErrorReporter>(PrismErrorReporterResolver.Resolve());
 
             var registered = new RecordingReporter();
             this.app.Container.RegisterSingleton<IPrismErrorReporter>(() => registered);
-            Assert.Same(registered, IPrismErrorReporterResolver.Resolve());
+            Assert.Same(registered, PrismErrorReporterResolver.Resolve());
         }
 
         [Fact]

@@ -47,7 +47,7 @@ namespace Ixlevan.CMF.Prism.Extensions
 
             // The outer exception is still passed so reporters can inspect its type apart from the
             // text.
-            IPrismErrorReporterResolver.Resolve().ReportError(navigationResult.Exception,
+            PrismErrorReporterResolver.Resolve().ReportError(navigationResult.Exception,
                                                               fullStackTrace);
         }
     }

@@ -33,7 +33,7 @@ namespace Ixlevan.CMF.Prism.Helpers
 				if (!app.Container.IsRegistered<T>())
 				{
 					//Type not registered.  Nothing we can do, report and return default value.
-					IPrismErrorReporterResolver.Resolve().ReportWarning($"Type was not registered in container: {typeof(T).Name}");
+					PrismErrorReporterResolver.Resolve().ReportWarning($"Type was not registered in container: {typeof(T).Name}");
 					// For reference types the default is null, so callers must null-check the
 					// result.
 					return default(T);
@@ -44,7 +44,7 @@ namespace Ixlevan.CMF.Prism.Helpers
 			catch (Exception ex)
 			{
 				//Something unexpected occurred when resolving the type, report and return default value.
-				IPrismErrorReporterResolver.Resolve().ReportError(ex, $"An exception occurred resolving dependency of type: {typeof(T).Name}");
+				PrismErrorReporterResolver.Resolve().ReportError(ex, $"An exception occurred resolving dependency of type: {typeof(T).Name}");
 				// Resolution failures are reported and swallowed; only the missing-application
 				// case escapes as an exception.
 				return default(T);

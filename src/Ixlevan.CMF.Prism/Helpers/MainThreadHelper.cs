@@ -74,7 +74,7 @@ namespace Ixlevan.CMF.Prism.Helpers
 				//We can't easily enforce DI container registration in the Prism framework.
 				//If we are not able to resolve the type from the container, we should report the error and use the direct implementation.
 
-				IPrismErrorReporterResolver.Resolve().ReportError(ex, $"An exception occurred resolving {nameof(IMainThread)}");
+				PrismErrorReporterResolver.Resolve().ReportError(ex, $"An exception occurred resolving {nameof(IMainThread)}");
 				// The direct implementation keeps main-thread checks working without any container
 				// registration.
 				return new MainThreadImplementation();

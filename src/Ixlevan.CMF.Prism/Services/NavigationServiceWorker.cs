@@ -49,7 +49,7 @@ namespace Ixlevan.CMF.Prism.Services
 			var navigationFailedHandlerResolver = new NavigationFailedHandlerResolver();
 			// The reporter is captured at creation; a reporter registered in the container later
 			// is not seen by this worker.
-			var navigationErrorReporter = IPrismErrorReporterResolver.Resolve();
+			var navigationErrorReporter = PrismErrorReporterResolver.Resolve();
 			var navigationFallbackService = new NavigationFallbackService(mainThread, navigationErrorReporter, navigationFailedHandlerResolver);
 			// Because the Lazy uses ExecutionAndPublication, this factory runs at most once even
 			// if several threads navigate at the same moment.

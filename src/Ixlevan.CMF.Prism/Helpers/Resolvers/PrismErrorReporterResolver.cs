@@ -11,7 +11,7 @@ namespace Ixlevan.CMF.Prism.Helpers.Resolvers
 	/// <summary>
 	/// Resolves an implementation of <see cref="IPrismErrorReporter"/>.
 	/// </summary>
-	static class IPrismErrorReporterResolver
+	static class PrismErrorReporterResolver
 	{
 		/// <summary>
 		/// When set, this replaces container lookup entirely, which lets tests capture reports.
