@@ -34,9 +34,9 @@ namespace Ixlevan.CMF.Locale.Extensions
         {
             // Priority order is: the current UI culture, then preferredLocaleName, then the first
             // item. An empty sequence returns null.
-            var currentAssemblyLanguage = CultureInfo.CurrentUICulture.Name;
+            var currentCultureName = CultureInfo.CurrentUICulture.Name;
             var currentLocale = locales.FirstOrDefault(l =>
-                string.Equals(l.LocaleName, currentAssemblyLanguage, StringComparison.OrdinalIgnoreCase));
+                string.Equals(l.LocaleName, currentCultureName, StringComparison.OrdinalIgnoreCase));
 
             if (currentLocale != null)
             {

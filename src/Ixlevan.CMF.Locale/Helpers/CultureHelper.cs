@@ -67,15 +67,15 @@ namespace Ixlevan.CMF.Locale.Helpers
 
         private static bool FindMatchingCulture(CultureInfo cultureInfo, string languageName, string localeName)
         {
-            var localName = cultureInfo.Name.Split('-', StringSplitOptions.RemoveEmptyEntries);
+            var nameParts = cultureInfo.Name.Split('-', StringSplitOptions.RemoveEmptyEntries);
 
             // Names with fewer than two dash-separated parts never match.
-            if (localName.ElementAtOrDefault(0) == null || localName.ElementAtOrDefault(1) == null)
+            if (nameParts.ElementAtOrDefault(0) == null || nameParts.ElementAtOrDefault(1) == null)
             {
                 return false;
             }
             
-            if (localName[0].Equals(languageName, DefaultComparison) && localName[^1].Equals(localeName, DefaultComparison))
+            if (nameParts[0].Equals(languageName, DefaultComparison) && nameParts[^1].Equals(localeName, DefaultComparison))
             {
                 return true;
             }

@@ -17,14 +17,14 @@ namespace Ixlevan.CMF.Locale.Logging
         /// Lazy with thread safety true, so the default logger is created once even if first use
         /// happens on several threads.
         /// </summary>
-        private static readonly Lazy<ILocaleLogger> mainThread =
+        private static readonly Lazy<ILocaleLogger> defaultInstance =
             new Lazy<ILocaleLogger>(LoggerFactory, true);
 
         public static ILocaleLogger Instance
         {
             // A custom instance, once set, takes priority over the default logger on every later
             // access.
-            get => customInstance ?? mainThread.Value;
+            get => customInstance ?? defaultInstance.Value;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

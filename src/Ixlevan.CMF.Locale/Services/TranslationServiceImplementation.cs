@@ -38,7 +38,7 @@ namespace Ixlevan.CMF.Locale.Services
                 return localeDetails?.FirstOrDefault(l => string.Equals(l.Locale.LocaleName, currentLocale?.LocaleName, StringComparison.OrdinalIgnoreCase));
             }
         }
-        private ILocalisedTranslations fallbackLocalDetail
+        private ILocalisedTranslations fallbackLocaleDetail
         {
             get
             {
@@ -80,7 +80,7 @@ namespace Ixlevan.CMF.Locale.Services
         {
             value = null;
 
-            var localeDetail = fallbackLocalDetail;
+            var localeDetail = fallbackLocaleDetail;
             if (localeDetail == null ||
                 !localeDetail.Translations.ContainsKey(key))
             {
