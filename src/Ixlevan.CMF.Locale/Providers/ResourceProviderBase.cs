@@ -23,7 +23,7 @@ namespace Ixlevan.CMF.Locale.Providers
 		/// </summary>
 		protected ILocaleServiceConfiguration configuration =>
             configurationService.Configuration ??
-            throw new ServiceNotConfiguredException("Ixlevan.CMF.Locale");
+            throw new ServiceNotConfiguredException(LocaleConstants.ServiceName);
 
 		protected ResourceFileType resourceFileType { get; set; }
 
