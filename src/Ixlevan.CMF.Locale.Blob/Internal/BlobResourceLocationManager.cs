@@ -24,7 +24,7 @@ namespace Ixlevan.CMF.Locale.Blob.Internal
         /// Both configurations are read lazily and throw when not yet set.
         /// </summary>
         private ILocaleBlobConfiguration blobConfiguration => blobConfigurationService.Configuration ?? throw new ServiceNotConfiguredException(BlobConstants.ServiceName);
-        private ILocaleServiceConfiguration configuration => localeConfigurationService.Configuration ?? throw new ServiceNotConfiguredException("Ixlevan.CMF.Locale");
+        private ILocaleServiceConfiguration configuration => localeConfigurationService.Configuration ?? throw new ServiceNotConfiguredException(LocaleConstants.ServiceName);
 
         public BlobResourceLocationManager(
             IBlobClientFactory blobClientFactory,
