@@ -113,9 +113,9 @@ namespace Ixlevan.CMF.Locale.Blob.Internal
             {
                 return await PrivateLocateBlobResourceAsync(locale);
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                localeLogger.WriteError(exe, $"An exception occurred locating resource for locale: {locale.PreferredName()}");
+                localeLogger.WriteError(ex, $"An exception occurred locating resource for locale: {locale.PreferredName()}");
                 return new BlobResourceDetails
                 {
                     Exists = false
