@@ -104,10 +104,10 @@ namespace Ixlevan.CMF.Locale.Blob.Prism
         {
             blobConfiguration = Guard.Against.Null(blobConfiguration, nameof(blobConfiguration));
 
-            var locale = LocaleLogger.Instance;
+            var localeLogger = LocaleLogger.Instance;
 
             // setup the objects for the DI constructor:
-            var resourceParserManager = new ResourceParserManager(locale, new JsonResourceParser(locale));
+            var resourceParserManager = new ResourceParserManager(localeLogger, new JsonResourceParser(localeLogger));
             var configurationService = LibraryServiceSingleton.TranslationServiceConfigurationService;
 
             var storageClientFactory = new BlobClientFactory();
@@ -116,9 +116,9 @@ namespace Ixlevan.CMF.Locale.Blob.Prism
             // earlier providers too.
             configService.Configuration = blobConfiguration;
 
-            var locationManger = new BlobResourceLocationManager(storageClientFactory, configService, configurationService, locale);
+            var locationManager = new BlobResourceLocationManager(storageClientFactory, configService, configurationService, localeLogger);
 
-            return new BlobResourceProvider(storageClientFactory, locationManger, locale, resourceParserManager, configService, configurationService);
+            return new BlobResourceProvider(storageClientFactory, locationManager, localeLogger, resourceParserManager, configService, configurationService);
         }
     }
 }
