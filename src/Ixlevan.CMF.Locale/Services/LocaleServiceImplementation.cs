@@ -10,7 +10,7 @@ using Ardalis.GuardClauses;
 namespace Ixlevan.CMF.Locale.Services
 {
 	/// <summary>
-	/// File: LocaleService.cs
+	/// File: LocaleServiceImplementation.cs
 	/// Purpose: Implementation of Locale Service
 	/// </summary>
 	public class LocaleServiceImplementation : LocaleBase, ILocaleService

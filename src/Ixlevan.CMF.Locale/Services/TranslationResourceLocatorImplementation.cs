@@ -4,7 +4,7 @@ using Ardalis.GuardClauses;
 namespace Ixlevan.CMF.Locale.Services
 {
 	/// <summary>
-	/// File: TranslationResourceLocator.cs
+	/// File: TranslationResourceLocatorImplementation.cs
 	/// Purpose: Internal implementation of ITranslationResourceLocator
 	/// </summary>
 	public class TranslationResourceLocatorImplementation : LocaleBase, ITranslationResourceLocator, ISetTranslationProvider
