@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using Ixlevan.CMF.Core.Licensing;
-using Points = Syncfusion.SfPicker.XForms;
+using SfPickerXForms = Syncfusion.SfPicker.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -13,7 +13,7 @@ namespace Ixlevan.CMF.Core
 	/// The columns are month, day and year in Date[0..2], and a selection is a list in the same
 	/// order.
 	/// </summary>
-	public class CMFDatePicker : Points.SfPicker
+	public class CMFDatePicker : SfPickerXForms.SfPicker
 	{
 		internal Dictionary<string, string> Months { get; set; }
 		public ObservableCollection<object> Date { get; set; }
@@ -101,7 +101,7 @@ namespace Ixlevan.CMF.Core
 			ColumnHeaderText = Headers;
 		}
 
-		private void OnSelectionChanged(object sender, Points.SelectionChangedEventArgs e)
+		private void OnSelectionChanged(object sender, SfPickerXForms.SelectionChangedEventArgs e)
 		{
 			UpdateDays(Date, e);
 		}
@@ -145,7 +145,7 @@ namespace Ixlevan.CMF.Core
 			Date.Add(Year);
 		}
 
-		public void UpdateDays(ObservableCollection<object> Date, Points.SelectionChangedEventArgs e)
+		public void UpdateDays(ObservableCollection<object> Date, SfPickerXForms.SelectionChangedEventArgs e)
 		{
 			// This is posted to the main thread, so the rebuild runs after this handler has
 			// returned.
