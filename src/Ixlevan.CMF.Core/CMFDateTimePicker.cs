@@ -68,7 +68,7 @@ namespace Ixlevan.CMF.Core
 
         private void PopulateDateCollection()
         {
-            for (int i = 1; i < ((int)13); i++)
+            for (int i = 1; i < 13; i++)
             {
                 // Keys are the first three letters of the month name. The guard stops
                 // Dictionary.Add from throwing when two names share those letters, though Month
@@ -83,7 +83,7 @@ namespace Ixlevan.CMF.Core
             // the upper bound is excluded.
             for (int i = DateTime.Today.AddYears(-40).Year; i < DateTime.Today.AddYears(40).Year; i++)
             {
-                Year.Add((i).ToString());
+                Year.Add(i.ToString());
             }
             // The day column starts sized to the current month.
             for (int i = 1; i <= DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month); i++)
