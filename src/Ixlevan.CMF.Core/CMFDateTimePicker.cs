@@ -133,14 +133,14 @@ namespace Ixlevan.CMF.Core
                     }
                     if (changed)
                     {
-                        ObservableCollection<Object> dtCollection = new ObservableCollection<object>();
+                        ObservableCollection<Object> daysInMonth = new ObservableCollection<object>();
                         // The short key maps back to the full month name, which is parsed as
                         // "MMMM" under the current culture it was taken from.
-                        var Months = DateTime.ParseExact(this.Months[(e.NewValue as IList)[0].ToString()], "MMMM", CultureInfo.CurrentCulture).Month;
-                        var Years = int.Parse((e.NewValue as IList)[2].ToString());
-                        for (int i = 1; i <= DateTime.DaysInMonth(Years, Months); i++)
+                        var newMonth = DateTime.ParseExact(this.Months[(e.NewValue as IList)[0].ToString()], "MMMM", CultureInfo.CurrentCulture).Month;
+                        var year = int.Parse((e.NewValue as IList)[2].ToString());
+                        for (int i = 1; i <= DateTime.DaysInMonth(year, newMonth); i++)
                         {
-                            dtCollection.Add(i < 10 ? "0" + i.ToString() : i.ToString());
+                            daysInMonth.Add(i < 10 ? "0" + i.ToString() : i.ToString());
                         }
                         // The selection is copied so that SelectedItem receives a fresh collection
                         // rather than the event's own list.
@@ -149,10 +149,10 @@ namespace Ixlevan.CMF.Core
                         {
                             SelectedValues.Add(item);
                         }
-                        if (dtCollection.Count > 0)
+                        if (daysInMonth.Count > 0)
                         {
                             Date.RemoveAt(1);
-                            Date.Insert(1, dtCollection);
+                            Date.Insert(1, daysInMonth);
                         }
                         // If the value at index 1 is absent from the rebuilt list, the last entry
                         // is selected instead. For example, "31" against a 30-entry list becomes
