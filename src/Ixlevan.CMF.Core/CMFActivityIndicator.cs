@@ -21,9 +21,7 @@ namespace Ixlevan.CMF.Core
         {
             get
             {
-                View v = (View)GetValue(ActivityIndicatorContentProperty);
-
-                return v;
+                return (View)GetValue(ActivityIndicatorContentProperty);
             }
 
             set
@@ -76,8 +74,7 @@ namespace Ixlevan.CMF.Core
         {
             ContentView view = new ContentView();
             view.ControlTemplate = activityIndicatorTemplate;
-            Xamarin.Forms.ContentView content = view;
-            Content = content;
+            Content = view;
         }
 
         public void Start()
