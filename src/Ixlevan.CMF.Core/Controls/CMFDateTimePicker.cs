@@ -240,9 +240,9 @@ namespace Ixlevan.CMF.Core.Controls
                 UpdateTime();
         }
 
-        public void AssignTime(TimeSpan? date, bool updateMaskedInput = true)
+        public void AssignTime(TimeSpan? time, bool updateMaskedInput = true)
         {
-            NullableTime = date;
+            NullableTime = time;
 
             // May want to clear the masked input if the selection was cleared from the Date Time picker
             // or the user blanked out the the input, but not if we clear because of invalid input
