@@ -239,7 +239,7 @@ namespace Ixlevan.CMF.Core
                 ToggleAccordionState();
             });
 
-            Content = new Xamarin.Forms.ContentView { ControlTemplate = accordionTemplate }; ;
+            Content = new Xamarin.Forms.ContentView { ControlTemplate = accordionTemplate };
         }
 
         /// <summary>
