@@ -31,9 +31,9 @@ namespace LorlaLix.Droid.Renderers
 
             var accessibilityNodeInfo = new AccessibilityNodeInfoCompat.AccessibilityActionCompat(AccessibilityNodeInfoCompat.ActionClick, string.Empty);
 
-            var action = new AccessibilitCommand(this);
+            var action = new AccessibilityCommand(this);
             // Replaces the click action on this view so a screen reader's activate gesture goes
-            // through AccessibilitCommand.
+            // through AccessibilityCommand.
             ViewCompat.ReplaceAccessibilityAction(this, accessibilityNodeInfo, string.Empty, action);
         }
 
@@ -82,10 +82,10 @@ namespace LorlaLix.Droid.Renderers
             }
         }
 
-        internal class AccessibilitCommand : Java.Lang.Object, IAccessibilityViewCommand
+        internal class AccessibilityCommand : Java.Lang.Object, IAccessibilityViewCommand
         {
             private readonly CMFStackLayoutRenderer layoutRenderer;
-            public AccessibilitCommand(CMFStackLayoutRenderer renderer)
+            public AccessibilityCommand(CMFStackLayoutRenderer renderer)
             {
                 layoutRenderer = renderer;
             }
