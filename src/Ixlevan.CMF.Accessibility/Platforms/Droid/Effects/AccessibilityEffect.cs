@@ -36,11 +36,11 @@ namespace Ixlevan.CMF.Accessibility.Platforms.Droid.Effects
             // no control, and with neither nothing is set.
             if (Control != null)
             {
-                ViewCompat.SetAccessibilityDelegate(Control, new ViewCompactAccessibilityDelegate(accessibilityTrait));
+                ViewCompat.SetAccessibilityDelegate(Control, new ViewCompatAccessibilityDelegate(accessibilityTrait));
             }
             else if (Container != null)
             {
-                ViewCompat.SetAccessibilityDelegate(Container, new ViewCompactAccessibilityDelegate(accessibilityTrait));
+                ViewCompat.SetAccessibilityDelegate(Container, new ViewCompatAccessibilityDelegate(accessibilityTrait));
             }
         }
 
@@ -48,11 +48,11 @@ namespace Ixlevan.CMF.Accessibility.Platforms.Droid.Effects
         /// Adds heading, button or link semantics to the node info that screen readers use to
         /// describe the view.
         /// </summary>
-        internal class ViewCompactAccessibilityDelegate : AccessibilityDelegateCompat
+        internal class ViewCompatAccessibilityDelegate : AccessibilityDelegateCompat
         {
             private Ixlevan.CMF.Accessibility.Enums.AccessibilityTrait customTraits;
 
-            public ViewCompactAccessibilityDelegate(Enums.AccessibilityTrait accessibilityTrait)
+            public ViewCompatAccessibilityDelegate(Enums.AccessibilityTrait accessibilityTrait)
             {
                 this.customTraits = accessibilityTrait;
             }
