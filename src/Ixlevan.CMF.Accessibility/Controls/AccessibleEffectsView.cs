@@ -33,9 +33,9 @@ namespace Ixlevan.CMF.Accessibility.Controls
         /// A screen-reader click runs the same command as a finished animation, so both paths
         /// behave alike.
         /// </summary>
-        public void OnAccessibilityEvent(Enums.ViewEventTypes accessiblityEvent)
+        public void OnAccessibilityEvent(Enums.ViewEventTypes accessibilityEvent)
         {
-            if (accessiblityEvent == Enums.ViewEventTypes.Clicked)
+            if (accessibilityEvent == Enums.ViewEventTypes.Clicked)
             {
                 Execute(AnimationCompletedCommand);
             }

@@ -18,9 +18,9 @@ namespace Ixlevan.CMF.Accessibility.Controls
         }
 
 
-        public void OnAccessibilityEvent(Enums.ViewEventTypes accessiblityEvent)
+        public void OnAccessibilityEvent(Enums.ViewEventTypes accessibilityEvent)
         {
-            if (accessiblityEvent == Enums.ViewEventTypes.Clicked)
+            if (accessibilityEvent == Enums.ViewEventTypes.Clicked)
             {
                 Execute(AccessibilityClickCommand);
             }

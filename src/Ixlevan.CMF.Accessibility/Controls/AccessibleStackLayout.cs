@@ -49,9 +49,9 @@ namespace Ixlevan.CMF.Accessibility.Controls
             TappedEvent?.Invoke(this, null);
         }
 
-        public void OnAccessibilityEvent(Enums.ViewEventTypes accessiblityEvent)
+        public void OnAccessibilityEvent(Enums.ViewEventTypes accessibilityEvent)
         {
-            if (accessiblityEvent == Enums.ViewEventTypes.Clicked)
+            if (accessibilityEvent == Enums.ViewEventTypes.Clicked)
             {
                 // Same order as a touch tap, so both input paths behave identically.
                 Execute(TapCommand);
