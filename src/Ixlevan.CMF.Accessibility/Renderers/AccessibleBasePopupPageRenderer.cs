@@ -34,19 +34,19 @@ namespace Ixlevan.CMF.Accessibility.Renderers
             base.OnElementChanged(e);
             // The popup this renderer leaves no longer calls it back.
             if (e.OldElement is AccessibleBasePopupPage oldPage)
-                oldPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+                oldPage.ReloadNativeView -= BasePopupPage_ReloadNativeView;
             SetFocusOrder();
             // ReloadNativeView lets shared code ask for the order to be applied again after it has
             // swapped views.
-            BasePopupPage.ReloadNativeView += BaseContentPage_ReloadNativeView;
+            BasePopupPage.ReloadNativeView += BasePopupPage_ReloadNativeView;
         }
         protected override void Dispose(bool disposing)
         {
             if (disposing && BasePopupPage != null)
-                BasePopupPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+                BasePopupPage.ReloadNativeView -= BasePopupPage_ReloadNativeView;
             base.Dispose(disposing);
         }
-        private void BaseContentPage_ReloadNativeView()
+        private void BasePopupPage_ReloadNativeView()
         {
             SetFocusOrder();
         }

@@ -99,16 +99,16 @@ namespace Ixlevan.CMF.Accessibility.Renderers
 
         internal class AccessibilityCommand : Java.Lang.Object, IAccessibilityViewCommand
         {
-            private readonly AccessibleContentViewRenderer frameRenderer;
+            private readonly AccessibleContentViewRenderer contentViewRenderer;
 
             public AccessibilityCommand(AccessibleContentViewRenderer renderer)
             {
-                frameRenderer = renderer;
+                contentViewRenderer = renderer;
             }
 
             public bool Perform(Android.Views.View p0, AccessibilityViewCommandCommandArguments p1)
             {
-                frameRenderer?.PerformClick();
+                contentViewRenderer?.PerformClick();
                 // Always reports the action as handled.
                 return true;
             }

@@ -62,18 +62,18 @@ namespace Ixlevan.CMF.Accessibility.Renderers
             base.OnElementChanged(oldElement, newElement);
             // The page this renderer leaves no longer calls it back.
             if (oldElement is AccessibleMasterDetailPage oldPage)
-                oldPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+                oldPage.ReloadNativeView -= AccessibleMasterDetailPage_ReloadNativeView;
             SetFocusOrder();
-            AccessibleMasterDetailPage.ReloadNativeView += BaseContentPage_ReloadNativeView;
+            AccessibleMasterDetailPage.ReloadNativeView += AccessibleMasterDetailPage_ReloadNativeView;
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing && AccessibleMasterDetailPage != null)
-                AccessibleMasterDetailPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+                AccessibleMasterDetailPage.ReloadNativeView -= AccessibleMasterDetailPage_ReloadNativeView;
             base.Dispose(disposing);
         }
-        private void BaseContentPage_ReloadNativeView()
+        private void AccessibleMasterDetailPage_ReloadNativeView()
         {
             // On reload the detail view may have been replaced, so it is made unfocusable again
             // before the order is applied.
