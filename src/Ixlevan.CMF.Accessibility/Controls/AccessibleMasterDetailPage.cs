@@ -40,7 +40,7 @@ namespace Ixlevan.CMF.Accessibility.Controls
 
             List<CMFView> views = new List<CMFView>();
 
-            List<ViewOrderDetails> lstviewspath = new List<ViewOrderDetails>();
+            List<ViewOrderDetails> viewOrder = new List<ViewOrderDetails>();
             
             for (int i = 0; i < listViews.Count; i++)
             {
@@ -56,31 +56,31 @@ namespace Ixlevan.CMF.Accessibility.Controls
             // no up link, and a single view has no links at all.
             for (int i = 0; i < views.Count; i++)
             {
-                ViewOrderDetails temp = new ViewOrderDetails();
-                temp.MainView = views[i];
+                ViewOrderDetails details = new ViewOrderDetails();
+                details.MainView = views[i];
 
                 if (i == 0)
                 {
                     if (views.Count > 1)
-                        temp.DownFocusView = views[i + 1];
+                        details.DownFocusView = views[i + 1];
                 }
                 else if (i == views.Count - 1)
                 {
-                    temp.UpFocusView = views[i - 1];
+                    details.UpFocusView = views[i - 1];
                     // Down from the last view wraps to the first.
-                    temp.DownFocusView = views[0];
+                    details.DownFocusView = views[0];
                 }
                 else
                 {
-                    temp.UpFocusView = views[i - 1];
-                    temp.DownFocusView = views[i + 1];
+                    details.UpFocusView = views[i - 1];
+                    details.DownFocusView = views[i + 1];
                 }
-                lstviewspath.Add(temp);
+                viewOrder.Add(details);
             }
             // Replaced with a new list each time, so an empty master yields an empty list rather
             // than stale entries.
             this.ViewOrderDetails = new List<ViewOrderDetails>();
-            this.ViewOrderDetails.AddRange(lstviewspath);
+            this.ViewOrderDetails.AddRange(viewOrder);
         }
     }
 }
