@@ -21,7 +21,7 @@ namespace Ixlevan.CMF.Accessibility.Controls
         public void OnCloseIconTapped(object sender, EventArgs e)
         {
             var mainpage = Application.Current.MainPage as MasterDetailPage;
-            ((FlyoutPage)mainpage).IsPresented = false;
+            mainpage.IsPresented = false;
         }
 
         protected override void OnAppearing()

@@ -42,7 +42,7 @@ namespace Ixlevan.CMF.Accessibility.Renderers
                 }
                 // The 12dp horizontal padding is applied even when curved corners are off.
                 // Example: at density 2.0 this becomes 24px on each side.
-                Control.SetPadding((int)DpToPixels(Context, Convert.ToSingle(12)), Control.PaddingTop, (int)DpToPixels(Context, Convert.ToSingle(12)), Control.PaddingBottom);
+                Control.SetPadding((int)DpToPixels(Context, 12), Control.PaddingTop, (int)DpToPixels(Context, 12), Control.PaddingBottom);
             }
         }
 
