@@ -38,7 +38,7 @@ namespace Ixlevan.CMF.Accessibility.Renderers
                 return;
             // Keyboard navigation clusters exist from API 26 on. Older versions use the forward
             // focus link instead.
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 mainView.NextClusterForwardId = drawerView.Id;
 #pragma warning disable CS0618 // Type or member is obsolete
@@ -81,7 +81,7 @@ namespace Ixlevan.CMF.Accessibility.Renderers
             if (mainView == null)
                 return;
 
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
 #pragma warning disable CS0618 // Type or member is obsolete
                 mainView.SetFocusable(ViewFocusability.NotFocusable);
