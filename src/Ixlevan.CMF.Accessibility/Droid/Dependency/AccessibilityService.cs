@@ -13,9 +13,7 @@ namespace Ixlevan.CMF.Accessibility.Droid.Dependency
         /// </summary>
         public void AnnounceAccessibilityMessage(string message)
         {
-            AccessibilityManager accessibilityManager = null;
-
-            accessibilityManager = (AccessibilityManager)Application.Context.GetSystemService(Android.App.Application.AccessibilityService);
+            AccessibilityManager accessibilityManager = (AccessibilityManager)Application.Context.GetSystemService(Android.App.Application.AccessibilityService);
 
             // When no accessibility service is running, nothing is sent and the message is
             // dropped.
