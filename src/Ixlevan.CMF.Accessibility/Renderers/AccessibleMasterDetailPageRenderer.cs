@@ -38,7 +38,7 @@ namespace Ixlevan.CMF.Accessibility.Renderers
                 return;
             // Keyboard navigation clusters exist from API 26 on. Older versions use the forward
             // focus link instead.
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 mainView.NextClusterForwardId = drawerView.Id;
 #pragma warning disable CS0618 // Type or member is obsolete
@@ -62,18 +62,18 @@ namespace Ixlevan.CMF.Accessibility.Renderers
             base.OnElementChanged(oldElement, newElement);
             // The page this renderer leaves no longer calls it back.
             if (oldElement is AccessibleMasterDetailPage oldPage)
-                oldPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+                oldPage.ReloadNativeView -= AccessibleMasterDetailPage_ReloadNativeView;
             SetFocusOrder();
-            AccessibleMasterDetailPage.ReloadNativeView += BaseContentPage_ReloadNativeView;
+            AccessibleMasterDetailPage.ReloadNativeView += AccessibleMasterDetailPage_ReloadNativeView;
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing && AccessibleMasterDetailPage != null)
-                AccessibleMasterDetailPage.ReloadNativeView -= BaseContentPage_ReloadNativeView;
+                AccessibleMasterDetailPage.ReloadNativeView -= AccessibleMasterDetailPage_ReloadNativeView;
             base.Dispose(disposing);
         }
-        private void BaseContentPage_ReloadNativeView()
+        private void AccessibleMasterDetailPage_ReloadNativeView()
         {
             // On reload the detail view may have been replaced, so it is made unfocusable again
             // before the order is applied.
@@ -81,7 +81,7 @@ namespace Ixlevan.CMF.Accessibility.Renderers
             if (mainView == null)
                 return;
 
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
 #pragma warning disable CS0618 // Type or member is obsolete
                 mainView.SetFocusable(ViewFocusability.NotFocusable);
