@@ -44,7 +44,7 @@ namespace Ixlevan.CMF.Accessibility.Controls
         public AccessibleEffectsView()
         {
             // Subscribed once per instance and never removed.
-            AnimationCompleted += EffectsView_AnimationCompleted; ;
+            AnimationCompleted += EffectsView_AnimationCompleted;
         }
 
         #region Events
