@@ -33,7 +33,7 @@ namespace Ixlevan.CMF.Core
         /// Return true and the asset file name when this family and attribute pair is a bundled
         /// font. Spans without a family reach this with a null fontFamily.
         /// </summary>
-        protected abstract bool CheckIfCustomFont(string fontFamily, FontAttributes attibutes,
+        protected abstract bool CheckIfCustomFont(string fontFamily, FontAttributes attributes,
             out string fontFileName);
 
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
@@ -119,7 +119,7 @@ namespace Ixlevan.CMF.Core
         /// Typeface lookup. A family entry is created only after the subclass confirms the family.
         /// Each attribute slot is loaded on first use.
         /// </summary>
-        private bool CheckIfCustomFont(string fontFamily, FontAttributes attibutes, out Typeface typeface)
+        private bool CheckIfCustomFont(string fontFamily, FontAttributes attributes, out Typeface typeface)
         {
             FontTypefaceCache fontTypeFaceCache = null;
             string fontFileName = null;
@@ -132,7 +132,7 @@ namespace Ixlevan.CMF.Core
             // for them.
             if (TypeFaceCache == null || !TypeFaceCache.TryGetValue(fontFamily, out fontTypeFaceCache))
             {
-                if (CheckIfCustomFont(fontFamily, attibutes, out fontFileName))
+                if (CheckIfCustomFont(fontFamily, attributes, out fontFileName))
                 {
                     if (TypeFaceCache == null)
                         TypeFaceCache = new Dictionary<string, FontTypefaceCache>();
@@ -155,19 +155,19 @@ namespace Ixlevan.CMF.Core
             if (fontTypeFaceCache == null)
                 return false;
 
-            typeface = fontTypeFaceCache.GetTypeface(attibutes);
+            typeface = fontTypeFaceCache.GetTypeface(attributes);
 
             if (typeface == null)
             {
                 // fontFileName is set only when this call did the first lookup. On a cache hit the
                 // subclass is asked for the file of this attribute.
-                if (fontFileName != null || CheckIfCustomFont(fontFamily, attibutes, out fontFileName))
+                if (fontFileName != null || CheckIfCustomFont(fontFamily, attributes, out fontFileName))
                 {
                     // The typeface and a matching span are stored together, so the span overload
                     // reuses this load and does not read the asset again.
                     typeface = Typeface.CreateFromAsset(Context.Assets, fontFileName);
                     var typefaceSpan = new CustomTypefaceSpan(fontFamily, typeface);
-                    fontTypeFaceCache.SetAttribute(attibutes, typeface, typefaceSpan);
+                    fontTypeFaceCache.SetAttribute(attributes, typeface, typefaceSpan);
                 }
             }
             return typeface != null;
@@ -177,7 +177,7 @@ namespace Ixlevan.CMF.Core
         /// Span lookup, mirroring the Typeface overload above. Both overloads fill the same cache
         /// slots.
         /// </summary>
-        private bool CheckIfCustomFont(string fontFamily, FontAttributes attibutes, out TypefaceSpan typefaceSpan)
+        private bool CheckIfCustomFont(string fontFamily, FontAttributes attributes, out TypefaceSpan typefaceSpan)
         {
             FontTypefaceCache fontTypeFaceCache = null;
             string fontFileName = null;
@@ -188,7 +188,7 @@ namespace Ixlevan.CMF.Core
 
             if (TypeFaceCache == null || !TypeFaceCache.TryGetValue(fontFamily, out fontTypeFaceCache))
             {
-                if (CheckIfCustomFont(fontFamily, attibutes, out fontFileName))
+                if (CheckIfCustomFont(fontFamily, attributes, out fontFileName))
                 {
                     if (TypeFaceCache == null)
                         TypeFaceCache = new Dictionary<string, FontTypefaceCache>();
@@ -209,15 +209,15 @@ namespace Ixlevan.CMF.Core
             if (fontTypeFaceCache == null)
                 return false;
 
-            typefaceSpan = fontTypeFaceCache.GetTypefaceSpan(attibutes);
+            typefaceSpan = fontTypeFaceCache.GetTypefaceSpan(attributes);
 
             if (typefaceSpan == null)
             {
-                if (fontFileName != null || CheckIfCustomFont(fontFamily, attibutes, out fontFileName))
+                if (fontFileName != null || CheckIfCustomFont(fontFamily, attributes, out fontFileName))
                 {
                     var typeface = Typeface.CreateFromAsset(Context.Assets, fontFileName);
                     typefaceSpan = new CustomTypefaceSpan(fontFamily, typeface);
-                    fontTypeFaceCache.SetAttribute(attibutes, typeface, typefaceSpan);
+                    fontTypeFaceCache.SetAttribute(attributes, typeface, typefaceSpan);
                 }
             }
             return typefaceSpan != null;

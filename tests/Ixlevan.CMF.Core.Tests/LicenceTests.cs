@@ -61,7 +61,7 @@ namespace Ixlevan.CMF.Core.Tests
             {
             }
 
-            protected override bool CheckIfCustomFont(string fontFamily, FontAttributes attibutes, out string fontFileName)
+            protected override bool CheckIfCustomFont(string fontFamily, FontAttributes attributes, out string fontFileName)
             {
                 fontFileName = fontFamily + ".ttf";
                 return fontFamily != null;
