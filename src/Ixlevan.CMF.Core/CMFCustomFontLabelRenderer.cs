@@ -15,7 +15,7 @@ namespace Ixlevan.CMF.Core
     /// </summary>
     public abstract class CMFCustomFontLabelRenderer : LabelRenderer
     {
-        private Context Context;
+        private Context _context;
 
         /// <summary>
         /// Static, so every label renderer shares it. It is keyed by font family, and each entry
@@ -26,7 +26,7 @@ namespace Ixlevan.CMF.Core
         protected CMFCustomFontLabelRenderer(Context context)
             : base(context)
         {
-            Context = context;
+            _context = context;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Ixlevan.CMF.Core
                 {
                     // The typeface and a matching span are stored together, so the span overload
                     // reuses this load and does not read the asset again.
-                    typeface = Typeface.CreateFromAsset(Context.Assets, fontFileName);
+                    typeface = Typeface.CreateFromAsset(_context.Assets, fontFileName);
                     var typefaceSpan = new CustomTypefaceSpan(fontFamily, typeface);
                     fontTypeFaceCache.SetAttribute(attributes, typeface, typefaceSpan);
                 }
@@ -215,7 +215,7 @@ namespace Ixlevan.CMF.Core
             {
                 if (fontFileName != null || CheckIfCustomFont(fontFamily, attributes, out fontFileName))
                 {
-                    var typeface = Typeface.CreateFromAsset(Context.Assets, fontFileName);
+                    var typeface = Typeface.CreateFromAsset(_context.Assets, fontFileName);
                     typefaceSpan = new CustomTypefaceSpan(fontFamily, typeface);
                     fontTypeFaceCache.SetAttribute(attributes, typeface, typefaceSpan);
                 }
