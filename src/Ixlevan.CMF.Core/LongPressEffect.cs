@@ -37,7 +37,7 @@ namespace Ixlevan.CMF.Core
             // attached.
             isAttached = true;
 
-            view.SetOnLongClickListener(new OnLongLickListener(Element));
+            view.SetOnLongClickListener(new OnLongClickListener(Element));
         }
 
         protected override void OnDetached()
@@ -59,11 +59,11 @@ namespace Ixlevan.CMF.Core
             }
         }
 
-        private class OnLongLickListener : Java.Lang.Object, AView.IOnLongClickListener
+        private class OnLongClickListener : Java.Lang.Object, AView.IOnLongClickListener
         {
             private Element element;
 
-            public OnLongLickListener(Element element)
+            public OnLongClickListener(Element element)
             {
                 this.element = element;
             }
