@@ -128,12 +128,12 @@ namespace Ixlevan.CMF.Core
                 // The id is the request code, so scheduling again with the same id replaces the
                 // earlier alarm instead of adding one.
                 PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, id, notificationIntent, PendingIntentFlags.CancelCurrent);
-                var AlarmTime = GetNotifyTime(notifyTime.Value);
+                var alarmTime = GetNotifyTime(notifyTime.Value);
 
                 AlarmManager alarmManager = Application.Context.GetSystemService((Context.AlarmService)) as AlarmManager;
                 // Set may be batched by the system on newer Android versions, so delivery is not
                 // exact; RtcWakeup wakes the device at that wall-clock time.
-                alarmManager.Set(AlarmType.RtcWakeup, AlarmTime, pendingIntent);
+                alarmManager.Set(AlarmType.RtcWakeup, alarmTime, pendingIntent);
             }
             else
             {

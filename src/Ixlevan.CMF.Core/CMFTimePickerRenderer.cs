@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Xamarin.Forms.Platform.Android;
-using AltTimePicker = Xamarin.Forms.TimePicker;
+using FormsTimePicker = Xamarin.Forms.TimePicker;
 
 namespace Ixlevan.CMF.Core
 {
@@ -13,16 +13,16 @@ namespace Ixlevan.CMF.Core
     /// </summary>
     public class CMFTimePickerRenderer : TimePickerRenderer
     {
-        readonly PickerRendererHelper<AltTimePicker, EditText> _helper;
+        readonly PickerRendererHelper<FormsTimePicker, EditText> _helper;
 
         public CMFTimePickerRenderer(Context context) : base(context)
         {
             // The helper is built in the constructor, so it exists before the first element change
             // reaches it.
-            _helper = new PickerRendererHelper<AltTimePicker, EditText>(this, SetTextAlignment, context);
+            _helper = new PickerRendererHelper<FormsTimePicker, EditText>(this, SetTextAlignment, context);
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<AltTimePicker> e)
+        protected override void OnElementChanged(ElementChangedEventArgs<FormsTimePicker> e)
         {
             base.OnElementChanged(e);
             _helper.OnElementChangedHandler(e);

@@ -6,7 +6,7 @@ namespace Ixlevan.CMF.Core.Platforms.Android
 
     public class DisplayRequest : IDisplayRequest
     {
-        private Window displayRequest;
+        private Window window;
 
         public void ActivateDisplay()
         {
@@ -14,13 +14,13 @@ namespace Ixlevan.CMF.Core.Platforms.Android
             {
                 // The window is captured only on the first call. Later calls reuse that cached
                 // window and flag it again, as ReleaseDisplay clears the flag.
-                if (this.displayRequest == null)
+                if (this.window == null)
                 {
-                    this.displayRequest = Xamarin.Essentials.Platform.CurrentActivity?.Window;
+                    this.window = Xamarin.Essentials.Platform.CurrentActivity?.Window;
                 }
 
-                this.displayRequest.AddFlags(WindowManagerFlags.KeepScreenOn);
-                this.displayRequest.MakeActive();
+                this.window.AddFlags(WindowManagerFlags.KeepScreenOn);
+                this.window.MakeActive();
             }
             catch (Exception ex)
             {
@@ -35,12 +35,12 @@ namespace Ixlevan.CMF.Core.Platforms.Android
             try
             {
                 // If activation never captured a window, there is no flag to clear.
-                if (this.displayRequest == null)
+                if (this.window == null)
                 {
                     return;
                 }
 
-                this.displayRequest.ClearFlags(WindowManagerFlags.KeepScreenOn);
+                this.window.ClearFlags(WindowManagerFlags.KeepScreenOn);
             }
             catch (Exception ex)
             {
