@@ -26,7 +26,7 @@ namespace Ixlevan.CMF.Core
                 {
                     // Below API 21 a single filter colour is applied, so OnElementPropertyChanged
                     // reapplies it whenever IsEnabled changes.
-                    if ((int)Android.OS.Build.VERSION.SdkInt < 21)
+                    if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Lollipop)
                     {
                         SetColorFilter(Element.IsEnabled ? color : ColorCache.GetDisabledColorFor(color));
                     }
@@ -58,7 +58,7 @@ namespace Ixlevan.CMF.Core
             base.OnElementPropertyChanged(sender, e);
 
             // Only the pre-21 filter path needs refreshing on an enabled change.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 21 && e.PropertyName == Xamarin.Forms.Slider.IsEnabledProperty.PropertyName)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Lollipop && e.PropertyName == Xamarin.Forms.Slider.IsEnabledProperty.PropertyName)
             {
                 Color color = GetSliderColor(Element);
 
@@ -86,7 +86,7 @@ namespace Ixlevan.CMF.Core
 
             // Below API 21 an unset tint falls back to the accent colour, so those sliders are
             // always filtered. From API 21 an unset tint keeps the platform look.
-            if ((int)Android.OS.Build.VERSION.SdkInt < 21 && color == Color.Default)
+            if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Lollipop && color == Color.Default)
             {
                 color = ColorCache.AccentColor;
             }

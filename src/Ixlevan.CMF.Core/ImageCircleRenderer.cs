@@ -24,7 +24,7 @@ namespace Ixlevan.CMF.Core
             base.OnElementChanged(e);
 
             // The view is switched to a software layer only on first attach and only below API 21.
-            if (e.OldElement != null || (int)Android.OS.Build.VERSION.SdkInt >= 21)
+            if (e.OldElement != null || Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Lollipop)
                 return;
             this.SetLayerType(Android.Views.LayerType.Software, (Paint)null);
         }

@@ -20,7 +20,7 @@ namespace Ixlevan.CMF.Core
                 return;
 
             // SetStatusBarColor exists only from API 21 (Lollipop).
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 window.SetStatusBarColor(color.ToAndroid());
             }

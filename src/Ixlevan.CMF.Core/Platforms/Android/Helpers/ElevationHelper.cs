@@ -20,7 +20,7 @@ namespace Ixlevan.CMF.Core.Platforms.Android.Helpers
                 {
                     // View.Elevation exists only from API 21 (Lollipop). Below that, setting does
                     // nothing and both getters return null.
-                    s_isLollipopOrNewer = (int)global::Android.OS.Build.VERSION.SdkInt >= (int)global::Android.OS.BuildVersionCodes.Lollipop;
+                    s_isLollipopOrNewer = global::Android.OS.Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.Lollipop;
                 }
 
                 return s_isLollipopOrNewer.Value;
