@@ -197,8 +197,7 @@ namespace Ixlevan.CMF.Core
             double epochDiff = (new DateTime(1970, 1, 1) - DateTime.MinValue).TotalSeconds;
             // Shifts ticks to the Unix epoch and divides by 10,000 ticks per millisecond, e.g.
             // 1970-01-01 00:00:01 UTC gives 1000.
-            long utcAlarmTime = utcTime.AddSeconds(-epochDiff).Ticks / 10000;
-            return utcAlarmTime; // milliseconds
+            return utcTime.AddSeconds(-epochDiff).Ticks / 10000; // milliseconds
         }
 
         public void Show(int id, string title, string message, IEnumerable<NotificationButton> notificationButtons = null)

@@ -79,7 +79,7 @@ namespace Ixlevan.CMF.Core
                                                             title.SetTextColor(color);
 
                                                         // Set the bottom line colour
-                                                        ((LinearLayout)view).GetChildAt(1).SetBackgroundColor(color);
+                                                        linearLayout.GetChildAt(1).SetBackgroundColor(color);
                                                     break;
                                             }
                                         }

@@ -26,7 +26,7 @@ namespace Ixlevan.CMF.Core
             // The view is switched to a software layer only on first attach and only below API 21.
             if (e.OldElement != null || Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Lollipop)
                 return;
-            this.SetLayerType(Android.Views.LayerType.Software, (Paint)null);
+            this.SetLayerType(Android.Views.LayerType.Software, null);
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
