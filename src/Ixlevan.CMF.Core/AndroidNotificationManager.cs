@@ -130,7 +130,7 @@ namespace Ixlevan.CMF.Core
                 PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, id, notificationIntent, PendingIntentFlags.CancelCurrent);
                 var alarmTime = GetNotifyTime(notifyTime.Value);
 
-                AlarmManager alarmManager = Application.Context.GetSystemService((Context.AlarmService)) as AlarmManager;
+                AlarmManager alarmManager = Application.Context.GetSystemService(Context.AlarmService) as AlarmManager;
                 // Set may be batched by the system on newer Android versions, so delivery is not
                 // exact; RtcWakeup wakes the device at that wall-clock time.
                 alarmManager.Set(AlarmType.RtcWakeup, alarmTime, pendingIntent);
@@ -149,7 +149,7 @@ namespace Ixlevan.CMF.Core
             PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, id, notificationIntent, PendingIntentFlags.UpdateCurrent);
 
             //Removing the scheduled alarm
-            AlarmManager alarmManager = Application.Context.GetSystemService((Context.AlarmService)) as AlarmManager;
+            AlarmManager alarmManager = Application.Context.GetSystemService(Context.AlarmService) as AlarmManager;
             alarmManager.Cancel(pendingIntent);
 
             //Removing the notification from the notification area if its present

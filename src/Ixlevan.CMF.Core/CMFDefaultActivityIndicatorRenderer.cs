@@ -35,7 +35,7 @@ namespace Ixlevan.CMF.Core
             else
             {
                 var tintColor = newColor.ToAndroid();
-                var disabledTintColor = (ColorCache.GetDisabledColorFor(newColor).ToAndroid());
+                var disabledTintColor = ColorCache.GetDisabledColorFor(newColor).ToAndroid();
                 // From Lollipop on, the state list carries the faded colour, so IsEnabled changes
                 // need no handling here.
                 Control.IndeterminateTintList = Utils.CreateColorStateList(tintColor, disabledTintColor, tintColor);

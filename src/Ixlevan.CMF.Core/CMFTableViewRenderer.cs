@@ -16,7 +16,7 @@ namespace Ixlevan.CMF.Core
         {
             LicenseVerifier.VerifyCMFLicensed();
             // The licence is checked every time a model renderer is requested.
-            return (new CustomTableViewModelRenderer(Context, listView, view));
+            return new CustomTableViewModelRenderer(Context, listView, view);
         }
 
         public CMFTableViewRenderer(Android.Content.Context context) : base(context)
