@@ -128,12 +128,12 @@ namespace Ixlevan.CMF.Core
                 // The id is the request code, so scheduling again with the same id replaces the
                 // earlier alarm instead of adding one.
                 PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, id, notificationIntent, PendingIntentFlags.CancelCurrent);
-                var AlarmTime = GetNotifyTime(notifyTime.Value);
+                var alarmTime = GetNotifyTime(notifyTime.Value);
 
-                AlarmManager alarmManager = Application.Context.GetSystemService((Context.AlarmService)) as AlarmManager;
+                AlarmManager alarmManager = Application.Context.GetSystemService(Context.AlarmService) as AlarmManager;
                 // Set may be batched by the system on newer Android versions, so delivery is not
                 // exact; RtcWakeup wakes the device at that wall-clock time.
-                alarmManager.Set(AlarmType.RtcWakeup, AlarmTime, pendingIntent);
+                alarmManager.Set(AlarmType.RtcWakeup, alarmTime, pendingIntent);
             }
             else
             {
@@ -149,7 +149,7 @@ namespace Ixlevan.CMF.Core
             PendingIntent pendingIntent = PendingIntent.GetBroadcast(Application.Context, id, notificationIntent, PendingIntentFlags.UpdateCurrent);
 
             //Removing the scheduled alarm
-            AlarmManager alarmManager = Application.Context.GetSystemService((Context.AlarmService)) as AlarmManager;
+            AlarmManager alarmManager = Application.Context.GetSystemService(Context.AlarmService) as AlarmManager;
             alarmManager.Cancel(pendingIntent);
 
             //Removing the notification from the notification area if its present
@@ -197,8 +197,7 @@ namespace Ixlevan.CMF.Core
             double epochDiff = (new DateTime(1970, 1, 1) - DateTime.MinValue).TotalSeconds;
             // Shifts ticks to the Unix epoch and divides by 10,000 ticks per millisecond, e.g.
             // 1970-01-01 00:00:01 UTC gives 1000.
-            long utcAlarmTime = utcTime.AddSeconds(-epochDiff).Ticks / 10000;
-            return utcAlarmTime; // milliseconds
+            return utcTime.AddSeconds(-epochDiff).Ticks / 10000; // milliseconds
         }
 
         public void Show(int id, string title, string message, IEnumerable<NotificationButton> notificationButtons = null)
