@@ -48,7 +48,7 @@ namespace Ixlevan.CMF.Prism.Extensions
             // The outer exception is still passed so reporters can inspect its type apart from the
             // text.
             PrismErrorReporterResolver.Resolve().ReportError(navigationResult.Exception,
-                                                              fullStackTrace);
+                                                             fullStackTrace);
         }
     }
 }
